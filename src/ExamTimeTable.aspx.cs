@@ -1,0 +1,1359 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+public partial class ExamTimeTable : System.Web.UI.Page
+{
+
+    #region Field Declaration
+
+    string degreecode = string.Empty;
+    string examdate = string.Empty;
+    string patrenno = string.Empty;
+    string rollno = string.Empty;
+    string rglno = string.Empty;
+    string regno = string.Empty;
+    string batch = string.Empty;
+    string batchdegeree = string.Empty;
+    bool centcont_flag = false;
+    double nsec = 0;
+    #endregion
+
+    #region Page Load
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+            txtcopy.Attributes.Add("readonly", "readonly");
+        lblerror.Visible = false;
+        panel3.Visible = false;
+        
+        if (!IsPostBack)
+        {
+
+            Fpspread1.Visible = false;
+            panel3.Visible = false;
+           
+            rblDayWiseOrSession.SelectedIndex = 0;
+            loadcoll();
+            checkexam();
+            checkexamgenmode();
+            trexamtype.Visible = false;
+
+            loadcoeyearandsem();
+        }
+
+        loadexamyear();
+    }
+    #endregion
+
+    #region Public Function
+
+    #region Check Exam
+
+    public void checkexam()
+    {
+        string sql = string.Empty;
+        if (Session["CBSEExam"] != null && Session["CBSEExam"].ToString() == "True")
+        {
+            divbulkexam.Visible = true;
+            ddlPracOrCenEx_ItemChange();
+        }
+        else
+        {
+            divbulkexam.Visible = false;
+        }
+    }
+
+    public void cehckUnilockUnilock(string dept_code)
+    {
+        try
+        {
+            string Unilockvalue = string.Empty;
+
+            if (!string.IsNullOrEmpty(dept_code))
+                Unilockvalue = da.GetFunctionv("select Uni_Lock from special_hr_dept where dept_code='" + EscapeSqlValue(dept_code) + "'");
+
+            if (Unilockvalue == "" || Unilockvalue == "0")
+            {
+                btnCheckTimeTableLockUnlock.Text = "Lock";
+            }
+            else if (Unilockvalue == "1")
+            {
+                btnCheckTimeTableLockUnlock.Text = "Unlock";
+            }
+
+
+        }
+        catch
+        {
+
+        }
+
+    }
+
+    public void loadexammode(string sql)
+    {
+
+        ds = da.select_method_wo_parameter(sql, "text");
+
+        if (ds.Tables[0].Rows.Count > 0)
+        {
+            string getvalue = ds.Tables[0].Rows[0][0].ToString();
+
+            string[] splitval = getvalue.Split(',');
+
+            if (splitval.Length > 1)
+            {
+                for (int i = 0; i < splitval.Length; i++)
+                {
+                }
+            }
+            else
+            {
+                string splitcontval = splitval[0].ToString();
+
+                ds = da.select_method_wo_parameter("select distinct value,text from COM_APPDEFAULTS where name='" + EscapeSqlValue(splitcontval) + "' and college_code='" + Session["collegecode"].ToString() + "'", "text");
+
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                }
+            }
+
+        }
+    }
+
+    public void ddlPracOrCenEx_ItemChange()
+    {
+        loadexamyear();
+    }
+    #endregion
+
+    #region Check ExamModeSetting
+
+    public void checkexamgenmode()
+    {
+        string modevalue = da.GetFunctionv("select LinkValue from New_InsPack_SrignetWH where LinkName='ExamTimeGenerateModeSettigs' and user_code='" + Session["usercode"] + "' and college_code='" + Session["collegecode"] + "'");
+        if (modevalue.Trim() == "")
+        {
+            modevalue = "1";
+            da.insertUpdateCommand("insert into New_InsPack_SrignetWH (user_code,college_code,LinkName,LinkValue) values('" + Session["usercode"] + "','" + Session["collegecode"] + "','ExamTimeGenerateModeSettigs','" + modevalue.Trim() + "')");
+        }
+        if (modevalue == "1")
+        {
+            trexamtype.Visible = false;
+        }
+        else
+        {
+            trexamtype.Visible = true;
+        }
+    }
+
+    #endregion
+
+    protected void FpSpread1_CellClick(object sender, FarPoint.Web.Spread.SpreadCommandEventArgs e)
+    {
+        try
+        {
+            if (FpSpread1.Sheets[0].RowCount > 0)
+            {
+                if (e.CellType.ToString().ToLower() == "button")
+                {
+                    FpSpread2.Visible = false;
+                    lblmsg.Visible = false;
+                    panel6.Visible = true;
+                    pnlvisible.Visible = false;
+                    ddlmd.Items.Clear();
+                    ddleduc.Items.Clear();
+                    dddyr.Items.Clear();
+                    lblerror.Visible = false;
+                    panel4.Visible = false;
+                    Fpspread1.Visible = false;
+                    Panel1.Visible = false;
+                    divFpSpread.Visible = false;
+                    generatediv.Visible = false;
+
+                    for (int v = 0; v < FpSpread1.Sheets[0].RowCount; v++)
+                    {
+                        string fromview = FpSpread1.Sheets[0].Cells[v, 10].Value.ToString();
+                        if (fromview == "From")
+                        {
+
+                        }
+                        else
+                        {
+                            string clgcod = Convert.ToString(FpSpread1.Sheets[0].Cells[v, 2].Tag);
+                            string deptcode = FpSpread1.Sheets[0].Cells[v, 2].Note;
+                            string edulevel = FpSpread1.Sheets[0].Cells[v, 3].Tag.ToString();
+                            string batchyearvalue = EscapeSqlValue(Convert.ToString(FpSpread1.Sheets[0].Cells[v, 4].Value));
+                            string value = da.GetFunctionv("select distinct Current_Semester from registration where batch_year='" + batchyearvalue + "' and degree_code='" + EscapeSqlValue(FpSpread1.Sheets[0].Cells[v, 2].Tag.ToString()) + "' and college_code='" + EscapeSqlValue(clgcod) + "'");
+                            if (value != "-1" && value.Trim() != "")
+                            {
+                                string sql = "select Graduation as degre from course where Degree_Code='" + EscapeSqlValue(deptcode.Trim()) + "' union select distinct Degree_Code as degre from Registration where Batch_Year='" + batchyearvalue + "' and degree_code='" + EscapeSqlValue(deptcode) + "' and Current_Semester='" + EscapeSqlValue(value) + "' and (CC ='1' or DelFlag ='1' or ExamFlag ='Debar')";
+                                        sql = sql + " select EndSemester from Exam_Details where degree_code='" + EscapeSqlValue(deptcode.Trim()) + "' and Batch_Year='" + batchyearvalue + "' and current_semester='" + EscapeSqlValue(value) + "'";
+                                ds.Clear();
+                                ds = da.select_method_wo_parameter(sql, "Text");
+                                if (ds.Tables[0].Rows.Count > 0)
+                                {
+                                    if (ds.Tables[0].Rows[0]["degre"].ToString() != "-1" && ds.Tables[0].Rows[0]["degre"].ToString() != "")
+                                    {
+                                        if (ds.Tables[1].Rows.Count > 0)
+                                        {
+                                            if (ds.Tables[1].Rows[0]["EndSemester"].ToString() == "0" || ds.Tables[1].Rows[0]["EndSemester"].ToString() == "1")
+                                            {
+                                                divbulkexam.Visible = true;
+                                                ddledu.Items.Clear();
+                                                ddleduc.Visible = true;
+                                                Label4.Visible = true;
+                                                ddlpracendtimeAmPm.Items.Clear();
+                                                ddlpracendtimeAmPm.Items.Add(new ListItem());
+                                                if (ddlmagexamstatus.Items.Count == 2)
+                                                {
+                                                    ddlpracendtimeAmPm.Items.RemoveAt(0);
+                                                }
+                                                else
+                                                {
+                                                }
+
+                                                ddltheoryendtimeampm.Items.Clear();
+                                                ddltheoryendtimeampm.Items.Add(new ListItem());
+                                                if (ddlmagexamstatus.Items.Count == 2)
+                                                {
+                                                    ddltheoryendtimeampm.Items.RemoveAt(0);
+                                                }
+                                                else
+                                                {
+                                                }
+                                                panel3.Visible = true;
+                                                lblcopyto.Visible = true;
+
+                                                Label6.Text = "Year";
+                                                ddlmd.Items.Clear();
+                                                ddleduc.Items.Clear();
+                                                dddyr.Items.Clear();
+                                                ds.Clear();
+                                                btnk.Text = "Ok";
+                                                edu_level.Visible = false;
+                                                ddledu.Visible = false;
+                                                inidbinddropdown();
+                                              
+                                            }
+                                            else
+                                            {
+                                                lblerror.Visible = true;
+                                                lblerror.Text = "Semister Already Getting Conducted.So You Cant Set";
+                                            }
+                                        }
+                                        else
+                                        {
+                                            panel3.Visible = true;
+                                            lblcopyto.Visible = false;
+                                            edu_level.Visible = true;
+                                            ddledu.Visible = true;
+                                            ddledu.Items.Clear();
+                                            ddleduc.Visible = false;
+                                            Label4.Visible = false;
+                                            Label6.Text = "Semester";
+                                            ddlmagexamstatus.Items.Clear();
+                                            btnk.Text = "Ok";
+                                            ddlmd.Items.Clear();
+                                            ddleduc.Items.Clear();
+                                            dddyr.Items.Clear();
+                                            inidbinddropdown();
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    panel3.Visible = true;
+                                    lblcopyto.Visible = false;
+                                    edu_level.Visible = true;
+                                    ddledu.Visible = true;
+                                    ddledu.Items.Clear();
+                                    ddleduc.Visible = false;
+                                    Label4.Visible = false;
+                                    Label6.Text = "Semester";
+                                    ddlmagexamstatus.Items.Clear();
+                                    btnk.Text = "Ok";
+                                    ddlmd.Items.Clear();
+                                    ddleduc.Items.Clear();
+                                    dddyr.Items.Clear();
+                                    inidbinddropdown();
+                                }
+                            }
+                            else
+                            {
+                                lblerror.Visible = true;
+                                lblerror.Text = "Kindly Update Semester";
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void rblExamdateMode_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        try
+        {
+
+            Fpspread1.EditMode = FarPoint.Web.Spread.EditMode.Never;
+            Fpspread1.Sheets[0].ColumnCount = 6;
+            int totnsec = 0;
+            int j = 3;
+            for (int sess = 1; sess <= 3; sess++)
+            {
+                if (rblExamdateMode.SelectedValue == "1")
+                {
+                    if (cbl_Holydays.Items[5].Selected == false)
+                    {
+                        GetTotNoSec(sess.ToString());
+                        totnsec = totnsec + Convert.ToInt32(nsec);
+                    }
+                }
+                if (rblExamdateMode.SelectedValue == "2")
+                {
+                    if (cbl_Holydays.Items[5].Selected == true)
+                    {
+                        GetTotNoSec(sess.ToString());
+                        totnsec = totnsec + Convert.ToInt32(nsec);
+                    }
+                }
+            }
+            if (ddlYear.Items.Count > 0)
+                year = Convert.ToString(ddlYear.SelectedValue);
+            Fpspread1.Sheets[0].ColumnCount = (rblExamdateMode.SelectedValue != "2") ? totnsec : Convert.ToInt16(Fpspread1.Sheets[0].ColumnCount) + totnsec;
+            Fpspread1.Sheets[0].RowHeader.Visible = false;
+            FarPoint.Web.Spread.StyleInfo titlespanh = new FarPoint.Web.Spread.StyleInfo();
+            titlespanh.Font.Size = FontUnit.Medium;
+            titlespanh.Font.Bold = true;
+            titlespanh.Font.Name = "Book Antiqua";
+            titlespanh.HorizontalAlign = HorizontalAlign.Center;
+            titlespanh.VerticalAlign = VerticalAlign.Middle;
+            titlespanh.ForeColor = Color.White;
+            titlespanh.BackColor = Color.FromArgb(0, 153, 153);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 0, 2); Fpspread1.Sheets[0].SetColumnSpan(0, 2, 1);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 3, 1); Fpspread1.Sheets[0].SetColumnSpan(0, 4, 1);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 5, 1);
+            if (rblExamdateMode.SelectedValue != "2")
+            {
+                for (int sess2 = 1; sess2 <= 3; sess2++)
+                {
+                    if (rblExamdateMode.SelectedValue == "1")
+                    {
+                        if (cbl_Holydays.Items[5].Selected == false)
+                        {
+                            Fpspread1.Sheets[0].Columns[j].Locked = true;
+                            GetTotNoSec(sess2.ToString());
+                            colspan = Convert.ToInt16(nsec);
+                            Fpspread1.Sheets[0].SetColumnSpan(0, j, colspan);
+                            Fpspread1.Sheets[0].SpanModel.Add(0, j, 1, colspan);
+                            Fpspread1.Sheets[0].SetColumnSpan(0, j, colspan);
+                            j = j + colspan;
+                        }
+                    }
+                    if (rblExamdateMode.SelectedValue == "3")
+                    {
+                        Fpspread1.Sheets[0].Columns[j].Locked = true;
+                        GetTotNoSec(sess2.ToString());
+                        colspan = Convert.ToInt16(nsec);
+                        Fpspread1.Sheets[0].SetColumnSpan(0, j, colspan);
+                        Fpspread1.Sheets[0].SpanModel.Add(0, j, 1, colspan);
+                        Fpspread1.Sheets[0].SetColumnSpan(0, j, colspan);
+                        j = j + colspan;
+                    }
+                }
+            }
+            titlespanh.Font.Size = FontUnit.Medium;
+            titlespanh.Font.Bold = true;
+            titlespanh.Font.Name = "Book Antiqua";
+            titlespanh.HorizontalAlign = HorizontalAlign.Center;
+            titlespanh.VerticalAlign = VerticalAlign.Middle;
+            int collok = 2;
+            Fpspread1.Sheets[0].ColumnHeader.Cells[0, 0].Text = "S.No";
+            Fpspread1.Sheets[0].ColumnHeader.Cells[0, 0].Font.Name = "Book Antiqua";
+            Fpspread1.Sheets[0].ColumnHeader.Cells[0, 0].Font.Size = FontUnit.Medium;
+            Fpspread1.Sheets[0].ColumnHeader.Cells[0, 0].Font.Bold = true;
+            titlespanh.Font.Size = FontUnit.Medium;
+            titlespanh.Font.Bold = true;
+            titlespanh.Font.Name = "Book Antiqua";
+            titlespanh.HorizontalAlign = HorizontalAlign.Center;
+            titlespanh.VerticalAlign = VerticalAlign.Middle;
+            Fpspread1.Sheets[0].SetColumnSpan(0, 0, 2);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 2, 1);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 3, 1);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 4, 1);
+            Fpspread1.Sheets[0].SetColumnSpan(0, 5, 1);
+            for (int sess1 = 1; sess1 <= 3; sess1++)
+            {
+                if (rblExamdateMode.SelectedValue == "1")
+                {
+                    if (cbl_Holydays.Items[5].Selected == false)
+                    {
+                        GetTotNoSec(sess1.ToString());
+                        collok = collok + Convert.ToInt16(nsec);
+                        int ck = collok - 1;
+                        titlespanh.Border.BorderColor = Color.White;
+                        titlespanh.BackColor = Color.White;
+                        foreach (ListItem li in cbl_Holydays.Items)
+                        {
+                            if (li.Selected == false)
+                            {
+                                GetTotNoSec(sess1.ToString());
+                                if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
+                                {
+                                    if (Convert.ToInt16(nsec) > 1)
+                                    {
+                                        if (string.Equals(li.Text, "1") && sec == 1)
+                                        {
+                                            li.Text = "I";
+                                        }
+                                        else if (string.Equals(li.Text, "2") && sec == 1)
+                                        {
+                                            li.Text = "II";
+                                        }
+                                        else if (string.Equals(li.Text, "3") && sec == 1)
+                                        {
+                                            li.Text = "III";
+                                        }
+                                        else if (string.Equals(li.Text, "4") && sec == 1)
+                                        {
+                                            li.Text = "IV";
+                                        }
+                                        else if (string.Equals(li.Text, "5") && sec == 1)
+                                        {
+                                            li.Text = "V";
+                                        }
+                                        else if (string.Equals(li.Text, "1") && sec == 2)
+                                        {
+                                            li.Text = "I";
+                                        }
+                                        else if (string.Equals(li.Text, "2") && sec == 2)
+                                        {
+                                            li.Text = "II";
+                                        }
+                                        else if (string.Equals(li.Text, "3") && sec == 2)
+                                        {
+                                            li.Text = "III";
+                                        }
+                                        else if (string.Equals(li.Text, "4") && sec == 2)
+                                        {
+                                            li.Text = "IV";
+                                        }
+                                        else if (string.Equals(li.Text, "5") && sec == 2)
+                                        {
+                                            li.Text = "V";
+                                        }
+                                    }
+                                    Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Text = li.Text;
+                                    Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Name = "Book Antiqua";
+                                    Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Size = FontUnit.Medium;
+                                    Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Bold = true;
+                                    collok = collok + 1;
+                                    Fpspread1.Sheets[0].ColumnCount = Fpspread1.Sheets[0].ColumnCount + 1;
+                                }
+                            }
+                            else
+                            {
+                                li.Text = "";
+                            }
+                        }
+                        Fpspread1.Sheets[0].SetColumnSpan(0, ck - 1, colspan);
+                    }
+                }
+                if (rblExamdateMode.SelectedValue == "2")
+                {
+                    GetTotNoSec(sess1.ToString());
+                    collok = collok + Convert.ToInt16(nsec);
+                    int ck = collok - 1;
+                    titlespanh.Border.BorderColor = Color.White;
+                    titlespanh.BackColor = Color.White;
+                    foreach (ListItem li in cbl_Holydays.Items)
+                    {
+                        if (li.Selected == true)
+                        {
+                            GetTotNoSec(sess1.ToString());
+                            if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
+                            {
+                                if (Convert.ToInt16(nsec) > 1)
+                                {
+                                    if (string.Equals(li.Text, "1") && sec == 1)
+                                    {
+                                        li.Text = "I";
+                                    }
+                                    else if (string.Equals(li.Text, "2") && sec == 1)
+                                    {
+                                        li.Text = "II";
+                                    }
+                                    else if (string.Equals(li.Text, "3") && sec == 1)
+                                    {
+                                        li.Text = "III";
+                                    }
+                                    else if (string.Equals(li.Text, "4") && sec == 1)
+                                    {
+                                        li.Text = "IV";
+                                    }
+                                    else if (string.Equals(li.Text, "5") && sec == 1)
+                                    {
+                                        li.Text = "V";
+                                    }
+                                    else if (string.Equals(li.Text, "1") && sec == 2)
+                                    {
+                                        li.Text = "I";
+                                    }
+                                    else if (string.Equals(li.Text, "2") && sec == 2)
+                                    {
+                                        li.Text = "II";
+                                    }
+                                    else if (string.Equals(li.Text, "3") && sec == 2)
+                                    {
+                                        li.Text = "III";
+                                    }
+                                    else if (string.Equals(li.Text, "4") && sec == 2)
+                                    {
+                                        li.Text = "IV";
+                                    }
+                                    else if (string.Equals(li.Text, "5") && sec == 2)
+                                    {
+                                        li.Text = "V";
+                                    }
+                                }
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Text = li.Text;
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Name = "Book Antiqua";
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Size = FontUnit.Medium;
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Bold = true;
+                                collok = collok + 1;
+                                Fpspread1.Sheets[0].ColumnCount = Fpspread1.Sheets[0].ColumnCount + 1;
+                            }
+                        }
+                        else
+                        {
+                            li.Text = "";
+                        }
+                    }
+                    Fpspread1.Sheets[0].SetColumnSpan(0, ck - 1, colspan);
+                }
+                if (rblExamdateMode.SelectedValue == "3")
+                {
+                    GetTotNoSec(sess1.ToString());
+                    collok = collok + Convert.ToInt16(nsec);
+                    int ck = collok - 1;
+                    titlespanh.Border.BorderColor = Color.White;
+                    titlespanh.BackColor = Color.White;
+                    foreach (ListItem li in cbl_Holydays.Items)
+                    {
+                        if (cbl_Holydays.Items[5].Selected == true)
+                        {
+                            GetTotNoSec(sess1.ToString());
+                            if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
+                            {
+                                if (Convert.ToInt16(nsec) > 1)
+                                {
+                                    if (string.Equals(li.Text, "1") && sec == 1)
+                                    {
+                                        li.Text = "I";
+                                    }
+                                    else if (string.Equals(li.Text, "2") && sec == 1)
+                                    {
+                                        li.Text = "II";
+                                    }
+                                    else if (string.Equals(li.Text, "3") && sec == 1)
+                                    {
+                                        li.Text = "III";
+                                    }
+                                    else if (string.Equals(li.Text, "4") && sec == 1)
+                                    {
+                                        li.Text = "IV";
+                                    }
+                                    else if (string.Equals(li.Text, "5") && sec == 1)
+                                    {
+                                        li.Text = "V";
+                                    }
+                                    else if (string.Equals(li.Text, "1") && sec == 2)
+                                    {
+                                        li.Text = "I";
+                                    }
+                                    else if (string.Equals(li.Text, "2") && sec == 2)
+                                    {
+                                        li.Text = "II";
+                                    }
+                                    else if (string.Equals(li.Text, "3") && sec == 2)
+                                    {
+                                        li.Text = "III";
+                                    }
+                                    else if (string.Equals(li.Text, "4") && sec == 2)
+                                    {
+                                        li.Text = "IV";
+                                    }
+                                    else if (string.Equals(li.Text, "5") && sec == 2)
+                                    {
+                                        li.Text = "V";
+                                    }
+                                }
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Text = li.Text;
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Name = "Book Antiqua";
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Size = FontUnit.Medium;
+                                Fpspread1.Sheets[0].ColumnHeader.Cells[1, collok].Font.Bold = true;
+                                collok = collok + 1;
+                                Fpspread1.Sheets[0].ColumnCount = Fpspread1.Sheets[0].ColumnCount + 1;
+                            }
+                        }
+                        else
+                        {
+                            li.Text = "";
+                        }
+                    }
+                    Fpspread1.Sheets[0].SetColumnSpan(0, ck - 1, colspan);
+                }
+            }
+            Fpspread1.Sheets[0].Columns[0].Width = 50;
+            Fpspread1.Sheets[0].Columns[1].Width = 100;
+            Fpspread1.Sheets[0].Columns[2].Width = 90;
+            Fpspread1.Sheets[0].Columns[3].Width = 90;
+            Fpspread1.Sheets[0].Columns[4].Width = 100;
+            Fpspread1.Sheets[0].Columns[5].Width = 100;
+            for (int tc = 6; tc < Fpspread1.Sheets[0].ColumnCount; tc++)
+            {
+                Fpspread1.Sheets[0].Columns[tc].Width = 150;
+                Fpspread1.Sheets[0].Columns[tc].Locked = true;
+            }
+            Label5d.Visible = false; txtno.Visible = false;
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+
+    }
+    #endregion
+
+    protected void bntcopytoexam(object sender, EventArgs e)
+    {
+        checkcharacter();
+    }
+
+
+
+    #region TextChanged
+    public void txtExamFinishDate_TextChanged(object sender, EventArgs e)
+    {
+        string txtnoofholdays = string.Empty;
+        string[] hols = null;
+        double dayscount = 0;
+
+        txtnoofholdays = txtHolidays.Text;
+        if (txtnoofholdays.Contains(','))
+        {
+            hols = txtnoofholdays.Split(',');
+            txtHolidays.Text = hols.Length.ToString();
+        }
+        txtnoofholdays = txtHolidays.Text;
+        if (txtnoofholdays.Trim() != "")
+        {
+            dayscount = Convert.ToDouble(txtnoofholdays) + 1;
+        }
+        DateTime dtstart = new DateTime();
+        DateTime dtend = new DateTime();
+        if (txtexamstartdate.Text.Trim() != "" && txtExamFinishDate.Text.Trim() != "")
+        {
+            string sdate = txtexamstartdate.Text.ToString();
+            string mailsplit = sdate.ToString();
+            string[] dsplit = mailsplit.Split('-');
+            dtstart = Convert.ToDateTime(dsplit[1] + '/' + dsplit[0] + '/' + dsplit[2]);
+
+            string sdate1 = txtExamFinishDate.Text.ToString();
+            string mailsplit1 = sdate1.ToString();
+            string[] dsplit1 = mailsplit1.Split('-');
+            dtend = Convert.ToDateTime(dsplit1[1] + '/' + dsplit1[0] + '/' + dsplit1[2]);
+        }
+
+        TimeSpan t = dtend.Subtract(dtstart);
+        double dayss = t.TotalDays;
+        //No of days for Exam Includes Holidays
+        dayss = dayss + 1;
+        //Exam Days Without Holidays
+
+        dayss = dayss - dayscount;
+    }
+    #endregion
+
+    #region btn_Click
+
+
+    public void btngenerateclick(object sender, EventArgs e)
+    {
+        try
+        {
+            FpSpread1.Visible = true;
+            div2.Visible = false;
+            div3.Visible = false;
+
+            string monthname1;
+            string yearname;
+            if (ddlmmdd.SelectedItem.Value == "1")
+            {
+                monthname1 = "01";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "2")
+            {
+                monthname1 = "02";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "3")
+            {
+                monthname1 = "03";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "4")
+            {
+                monthname1 = "04";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "5")
+            {
+                monthname1 = "05";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "6")
+            {
+                monthname1 = "06";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "7")
+            {
+                monthname1 = "07";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "8")
+            {
+                monthname1 = "08";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "9")
+            {
+                monthname1 = "09";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "10")
+            {
+                monthname1 = "10";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "11")
+            {
+                monthname1 = "11";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else if (ddlmmdd.SelectedItem.Value == "12")
+            {
+                monthname1 = "12";
+                yearname = ddlmdyyyy.SelectedItem.Text;
+            }
+            else
+            {
+                monthname1 = "";
+                yearname = "";
+            }
+
+            string functionNamenew = Request.QueryString["Degree_code"].ToString();
+            string leveltype = string.Empty;
+            string sqlcommand;
+            string sqlcommand1;
+            string sqlcommand2;
+            if (functionNamenew == "50" || functionNamenew == "63")
+            {
+                sqlcommand = "(Select distinct top 4 SUBSTRING(Edu_Level,0,CHARINDEX('-',Edu_Level,1))as degreetype  from Degree where Edu_Level ='UG' AND College_Code='" + Session["collegecode"] + "') union (Select distinct top 4 SUBSTRING(Edu_Level,CHARINDEX('-',Edu_Level,1)+1,LEN(Edu_Level))as degreetype from Degree where Edu_Level ='PG' AND College_Code='" + Session["collegecode"] + "')";
+                ds.Clear();
+                ds = da.select_method_wo_parameter(sqlcommand, "text");
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    leveltype = ds.Tables[0].Rows[0]["degreetype"].ToString();
+                    if (leveltype == "3")
+                    {
+                        leveltype = "3";
+                        sqlcommand1 = "";
+                        sqlcommand2 = "";
+                    }
+                    else if (leveltype == "1")
+                    {
+                        leveltype = "1";
+                        sqlcommand1 = " and Course.Degree_Code IN ('20','28')";
+                        sqlcommand2 = " and ed.degree_code IN ('20','28')";
+                    }
+                    else
+                    {
+                        leveltype = "1";
+                        sqlcommand1 = "";
+                        sqlcommand2 = "";
+
+                    }
+
+                }
+                else
+                {
+                    leveltype = "1";
+                    sqlcommand1 = "";
+                    sqlcommand2 = "";
+                }
+            }
+            else if (functionNamenew == "8" || functionNamenew == "64")
+            {
+                sqlcommand = "(Select distinct top 4 SUBSTRING(Edu_Level,0,CHARINDEX('-',Edu_Level,1))as degreetype  from Degree where Dept_Code='38' AND Edu_Level ='UG' AND College_Code='" + Session["collegecode"] + "') union (Select distinct top 4 SUBSTRING(Edu_Level,CHARINDEX('-',Edu_Level,1)+1,LEN(Edu_Level))as degreetype from Degree where Dept_Code='38' AND Edu_Level ='PG' AND College_Code='" + Session["collegecode"] + "')";
+                ds.Clear();
+                ds = da.select_method_wo_parameter(sqlcommand, "text");
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    leveltype = ds.Tables[0].Rows[0]["degreetype"].ToString();
+                    if (leveltype == "3")
+                    {
+                        leveltype = "3";
+                        sqlcommand1 = " and Course.Degree_Code='69'";
+                        sqlcommand2 = " and ed.degree_code='69'";
+                    }
+                    else if (leveltype == "1")
+                    {
+                        leveltype = "1";
+                        sqlcommand1 = " and Course.Degree_Code IN ('22','20','28')";
+                        sqlcommand2 = " and ed.degree_code IN ('22','20','28')";
+                    }
+                    else
+                    {
+                        leveltype = "1";
+                        sqlcommand1 = "";
+                        sqlcommand2 = "";
+                    }
+
+
+                }
+                else
+                {
+                    leveltype = "1";
+                    sqlcommand1 = "";
+                    sqlcommand2 = "";
+                }
+
+            }
+            else
+            {
+                sqlcommand = "(Select distinct top 4 SUBSTRING(Edu_Level,0,CHARINDEX('-',Edu_Level,1))as degreetype  from Degree where Dept_Code='38' AND Edu_Level ='UG' AND College_Code='" + Session["collegecode"] + "') union (Select distinct top 4 SUBSTRING(Edu_Level,CHARINDEX('-',Edu_Level,1)+1,LEN(Edu_Level))as degreetype from Degree where Dept_Code='38' AND Edu_Level ='PG' AND College_Code='" + Session["collegecode"] + "')";
+                ds.Clear();
+                ds = da.select_method_wo_parameter(sqlcommand, "text");
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    leveltype = ds.Tables[0].Rows[0]["degreetype"].ToString();
+                    if (leveltype == "3")
+                    {
+                        leveltype = "3";
+                        sqlcommand1 = " and Course.Degree_Code='69'";
+                        sqlcommand2 = " and ed.degree_code='69'";
+                    }
+                    else if (leveltype == "1")
+                    {
+                        leveltype = "1";
+                        sqlcommand1 = " and Course.Degree_Code IN ('22','20','28')";
+                        sqlcommand2 = " and ed.degree_code IN ('22','20','28')";
+                    }
+                    else
+                    {
+                        leveltype = "1";
+                        sqlcommand1 = "";
+                        sqlcommand2 = "";
+                    }
+                }
+                else
+                {
+                    leveltype = "1";
+                    sqlcommand1 = "";
+                    sqlcommand2 = "";
+                }
+            }
+
+            string batchdgr;
+            string singlesubject3;
+            string batchAryear;
+            string franfinal;
+            string franfinal1;
+            string sqlsubjectcount = "";
+            ds.Clear();
+            ds = da.select_method_wo_parameter(sqlsubjectcount, "text");
+            if (ds.Tables[0].Rows.Count > 0)
+            {
+                    singlesubject3 = ">0";
+                    batchAryear = "2";
+                    franfinal = "3";
+                    franfinal1 = "10";
+            }
+            else
+            {
+                singlesubject3 = ">0";
+                batchAryear = "2";
+                franfinal = "3";
+                franfinal1 = "10";
+            }
+            string batch_Acad_stif;
+            string examdate_stif;
+            string holyday_stif;
+            string Normalstaff_stif;
+            string extrastaff_stif;
+            string Noofstud_stif;
+            int Noofstudent;
+
+            batch_Acad_stif = ddlyears.SelectedItem.Text;
+            examdate_stif = txtexamstartdate.Text;
+            Noofstud_stif = txtnoofstudent.Text;
+            int holiday = Convert.ToInt32(txtHolidays.Text);
+            int totexdays = 0;
+            Normalstaff_stif = "";
+            extrastaff_stif = "";
+            holyday_stif = cblHolidays.SelectedIndex.ToString();
+            DateTime dayscount = new DateTime();
+            int totcount = FpSpread1.Sheets[0].RowCount;
+            string fromday = string.Empty;
+            string todday = string.Empty;
+            string fromday1;
+            string todday1;
+            string loop123;
+            string loop12;
+            Noofstudent = Convert.ToInt32(Noofstud_stif);
+
+            if (Noofstudent <= 0)
+            {
+                lblerrom.Visible = true;
+                lblerrom.Text = "Please Enter No of Student";
+            }
+            else
+            {
+                DataSet exdatecount = da.select_method_wo_parameter("select datediff(day,Exam_StartDate,Exam_EndDate)as exdays from coe_semester_detail where Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and Degree_Code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and Current_Semester ='" + EscapeSqlValue(ddleducavalue1.Text.ToString()) + "'", "text");
+
+                if (exdatecount.Tables[0].Rows.Count > 0)
+                {
+                    totexdays = Convert.ToInt16(exdatecount.Tables[0].Rows[0]["exdays"]);
+                    totexdays = totexdays + 1;
+                }
+
+                string account_month = ddlmmdd.SelectedItem.Value.ToString();
+                account_month = GetCorrespondingKey(account_month.Trim(), hat6);
+                DateTime dt = new DateTime();
+                DateTime dt1 = new DateTime();
+                DateTime fdate = DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                dt = fdate;
+                string dy1 = dt.ToString("MM/dd/yyy");
+                DateTime tdate = DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                dt1 = tdate;
+                string todday11 = tdate.ToString("dd/MM/yyy");
+                string month1 = fdate.ToString("MMMM");
+                string date1 = fdate.ToString("dd");
+                string date2 = tdate.ToString("dd");
+                string date11 = fdate.ToString("dd/MM/yyy");
+                DateTime rowDate = DateTime.MinValue;
+                string[] dsplit1 = date1.ToString().Split('/');
+                fromday1 = dsplit1[0];
+                int fromday2 = Convert.ToInt32(fromday1);
+                string[] dsplit2 = date2.ToString().Split('/');
+                todday1 = dsplit2[0];
+                int todday2 = Convert.ToInt32(todday1);
+                DateTime start;
+                start = DateTime.ParseExact(date11, "dd/MM/yyy", null);
+                DateTime end = DateTime.ParseExact(todday11, "dd/MM/yyy", null);
+                TimeSpan ts = end - start;
+                string ts1 = ts.TotalDays.ToString();
+                string dayss = ts1;
+                double dayss1 = 0;
+                dayss1 = Convert.ToDouble(dayss) + 1;
+                string get = "select a.Exam_Date,a.holiday_desc,a.holiday_status  from exam_timetable e,exam_time_holiday a where a.exam_date=e.exam_date and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(ddleducavalue1.Text.ToString()) + "' and a.Exam_Date between '" + dy1 + "' and '" + dt1 + "'";
+                str2 = get;
+                ds = da.select_method_wo_parameter(str2, "Text");
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                    {
+                        string dt2 = ds.Tables[0].Rows[i]["exam_date"].ToString();
+                        if (i == 0)
+                        {
+                            dayscount = Convert.ToDateTime(txtexamstartdate.Text);
+                        }
+                        else
+                        {
+                            dayscount = rowDate.AddDays(1);
+                        }
+                        string getMonthName = dayscount.ToString("MM");
+
+                        DataSet dsmontname = da.select_method_wo_parameter("Select * from tbl_programme_Notes_Assignment where Date_of_Editing between '" + dayscount.ToString("MM/dd/yyyy") + "' and '" + dayscount.ToString("MM/dd/yyyy") + "' and  ( Month_Column = '" + dayscount.ToString("MMMM") + "' OR  Month_Column = '" + getMonthName + "')", "text");
+                        string httdatenotrequired = "";
+                        rowDate = Convert.ToDateTime(ds.Tables[0].Rows[i]["exam_date"]);
+                        holidayname = ds.Tables[0].Rows[i]["holiday_desc"].ToString();
+                        holyday_stif = ds.Tables[0].Rows[i]["holiday_status"].ToString();
+                        if (i <= 0)
+                        {
+                            dt = dayscount;
+                        }
+
+                        while (dt < rowDate)
+                        {
+                            FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                            FpSpread1.Sheets[0].SetColumnSpan(1, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                            FpSpread1.Sheets[0].SetColumnSpan(2, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                            FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = dt.ToString("dd-MM-yyyy");
+                            FpSpread1.Sheets[0].ColumnHeader.Cells[1, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = dt.ToString("dddd");
+                            FpSpread1.Sheets[0].ColumnHeader.Cells[1, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Note";
+                            FpSpread1.Sheets[0].ColumnHeader.Cells[2, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = "Thread - 1";
+                            FpSpread1.Sheets[0].ColumnHeader.Cells[2, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Thread - 2";
+                            dt = dt.AddDays(1);
+
+                        }
+
+                        FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                        FpSpread1.Sheets[0].SetColumnSpan(1, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                        FpSpread1.Sheets[0].SetColumnSpan(2, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = dt2;
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[1, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = rowDate.ToString("dddd");
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[1, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Note";
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[2, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = "Thread - 1";
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[2, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Thread - 2";
+                        if (holyday_stif == "0")
+                        {
+                            FarPoint.Web.Spread.TextCellType txt1 = new FarPoint.Web.Spread.TextCellType();
+                            FarPoint.Web.Spread.TextCellType txt2 = new FarPoint.Web.Spread.TextCellType();
+                            FarPoint.Web.Spread.TextCellType txt3 = new FarPoint.Web.Spread.TextCellType();
+                            FarPoint.Web.Spread.TextCellType txt4 = new FarPoint.Web.Spread.TextCellType();
+                            txt1.MaxLength = 20;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].CellType = txt1;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].CellType = txt2;
+                            txt3.MaxLength = 1500;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].CellType = txt3;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].CellType = txt4;
+                            if (Normalstaff_stif == "")
+                            {
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = true;
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = true;
+                            }
+                            else
+                            {
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = true;
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = true;
+                            }
+                        }
+                        else
+                        {
+                            FarPoint.Web.Spread.TextCellType txt1 = new FarPoint.Web.Spread.TextCellType();
+                            FarPoint.Web.Spread.TextCellType txt2 = new FarPoint.Web.Spread.TextCellType();
+                            FarPoint.Web.Spread.TextCellType txt3 = new FarPoint.Web.Spread.TextCellType();
+                            FarPoint.Web.Spread.TextCellType txt4 = new FarPoint.Web.Spread.TextCellType();
+                            txt1.MaxLength = 20;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].CellType = txt1;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].CellType = txt2;
+                            txt3.MaxLength = 1500;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].CellType = txt3;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].CellType = txt4;
+                            if (Normalstaff_stif == "")
+                            {
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = false;
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = false;
+                            }
+                            else
+                            {
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = false;
+                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = false;
+                            }
+
+                        }
+
+                        FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].CellType = null;
+                        if (i == 0)
+                        {
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].BackColor = Color.Green;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].Locked = true;
+                        }
+                        else
+                        {
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].BackColor = Color.White;
+                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].Locked = true;
+                        }
+                        FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Width = 150;
+                        FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Width = 150;
+                    }
+                    // to check all holiday date
+                    string query = "select * from exam_time_holiday where exam_date between '" + dy1 + "' and '" + dt1 + "' order by exam_date";
+                    DataSet ds1 = da.select_method_wo_parameter(query, "Text");
+
+                    DateTime Rowdate = DateTime.MinValue;
+                    if (ds1.Tables[0].Rows.Count > 0)
+                    {
+
+                        Rowdate = Convert.ToDateTime(ds1.Tables[0].Rows[0]["exam_date"]);
+                        if (dy1 != Convert.ToString(Rowdate))
+                        {
+                            lblerrom.Visible = true;
+                            lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                            btnsetting_Click1(sender, e);
+                            txtexamstartdate.Text = dy1;
+                            txtExamFinishDate.Text = dt1.ToString();
+                        }
+                        else
+                        {
+                            if (dt1.Date > Rowdate.Date)
+                            {
+                                for (int i = 1; i < ds1.Tables[0].Rows.Count; i++)
+                                {
+                                    DataRow dr = ds1.Tables[0].NewRow();
+                                    dr = ds1.Tables[0].Rows[i];
+                                    DateTime Rowdate1 = Convert.ToDateTime(dr["exam_date"]);
+                                    DateTime Rowdate2 = Convert.ToDateTime(ds1.Tables[0].Rows[i - 1]["exam_date"]);
+                                    if (Rowdate2.AddDays(1) != Rowdate1)
+                                    {
+                                        lblerrom.Visible = true;
+                                        lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                                        btnsetting_Click1(sender, e);
+                                        txtexamstartdate.Text = dy1;
+                                        txtExamFinishDate.Text = dt1.ToString();
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    if (Convert.ToDateTime(dy1).AddDays(1) == Convert.ToDateTime(Rowdate) && ds1.Tables[0].Rows.Count == 0)
+                    {
+                        if (ddlmdyyyy.SelectedValue != Convert.ToString(Rowdate.Date.Year) && ddlmmdd.SelectedValue != Convert.ToString(Rowdate.Date.Month))
+                        {
+                            lblerrom.Visible = true;
+                            lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                            btnsetting_Click1(sender, e);
+                            txtexamstartdate.Text = dy1;
+                            txtExamFinishDate.Text = dt1.ToString();
+                        }
+                    }
+                    else
+                    {
+                        if (ddlmdyyyy.SelectedValue != Convert.ToString(Rowdate.Date.Year) && ddlmmdd.SelectedValue != Convert.ToString(Rowdate.Date.Month))
+                        {
+                            lblerrom.Visible = true;
+                            lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                            btnsetting_Click1(sender, e);
+                            txtexamstartdate.Text = dy1;
+                            txtExamFinishDate.Text = dt1.ToString();
+                        }
+                    }
+
+                }
+                lblerrom.Visible = false;
+                if (dt <= dt1 || dt <= start)
+                {
+                    while (dt <= dt1)
+                    {
+                        OperationFlag = true;
+                        string byear = ddlmdyyyy.SelectedItem.Text;
+                        if (ddlmmdd.SelectedValue == "2")
+                        {
+
+                            if (Convert.ToInt32(byear) % 4 == 0)
+                            {
+
+                                if (fromday2 > 28 && todday2 <= 29)
+                                {
+                                    startDate1 = "In Possible";
+                                }
+                            }
+                            else
+                            {
+                                if (fromday2 > 27 && todday2 <= 28)
+                                {
+                                    startDate1 = "In Possible";
+                                }
+                            }
+                        }
+                        else if (ddlmmdd.SelectedValue == "01" || ddlmmdd.SelectedValue == "03" || ddlmmdd.SelectedValue == "05" || ddlmmdd.SelectedValue == "07" || ddlmmdd.SelectedValue == "08" || ddlmmdd.SelectedValue == "10" || ddlmmdd.SelectedValue == "12")
+                        {
+                            if (fromday2 == 31 && todday2 == 30)
+                            {
+
+                            }
+                            else
+                            {
+                                if (fromday1 == "31" || todday1 == "31")
+                                {
+                                    startDate1 = "In Possible";
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (fromday1 == "31" || todday1 == "31")
+                            {
+                                startDate1 = "In Possible";
+                            }
+                        }
+                        Fpspread1.Visible = true;
+                        Label5d.Visible = false; txtno.Visible = false;
+                        ddlmmdd.Visible = false;
+                        DateTime dayquery = Convert.ToDateTime(dt);
+                        string loop1234;
+                        loop1234 = dayquery.ToString("MM");
+                        loop1234 = GetCorrespondingKey(loop1234.Trim(), hat6);
+                        string loop1;
+                        loop1 = dayquery.ToString("ddd");
+                        FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                        FpSpread1.Sheets[0].SetColumnSpan(1, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                        FpSpread1.Sheets[0].SetColumnSpan(2, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = dt.ToString("dd-MM-yyyy");
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[1, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = dt.ToString("ddd");
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[1, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Note";
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[2, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = "Thread - 1";
+                        FpSpread1.Sheets[0].ColumnHeader.Cells[2, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Thread - 2";
+
+                        if (batch_Acad_stif == batchAryear && leveltype != "3")
+                        {
+                            string headercs = "select distinct header_id from subject where Subject_Type ='Markentry' and semester='" + EscapeSqlValue(ddleducavalue1.SelectedValue.ToString()) + "'";
+
+                            bool check = false;
+                            DataSet ddlcheck = new DataSet();
+                            ddlcheck = da.select_method_wo_parameter(headercs, "text");
+
+                            if (ddlcheck.Tables[0].Rows.Count > 0)
+                            {
+                                for (int i = 0, x = 0; i < ddlcheck.Tables[0].Rows.Count; i++, x++)
+                                {
+                                    check = true;
+                                    FpSpread1.Sheets[0].RowCount = FpSpread1.Sheets[0].RowCount + 1;
+                                    int cvv = Convert.ToInt32(ddlcheck.Tables[0].Rows[i]["header_id"]);
+                                    string header = da.GetFunctionv("select Header_Name from Mark_HeaderName where Header_ID  in ('" + cvv + "') ");
+                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dayquery.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(ddleducavalue1.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + cvv + "'";
+                                    ds = da.select_method_wo_parameter(Loading, "Text");
+                                    if (ds.Tables[0].Rows.Count > 0)
+                                    {
+                                        int Loadingduty;
+                                        Loadingduty = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+                                        if (Loadingduty >= 1)
+                                        {
+                                            Label5d.Visible = false; txtno.Visible = false;
+                                            ddlmmdd.Visible = false;
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, 0].Text = header;
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, 0].HorizontalAlign = HorizontalAlign.Left;
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, 0].Locked = true;
+                                            FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Tag = dt;
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = true;
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = true;
+                                            FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Font.Size = FontUnit.Medium;
+                                            FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Font.Bold = true;
+                                            FpSpread1.Sheets[0].ColumnHeader.Cells[0, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Font.Name = "Book Antiqua";
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Tag = dt.ToString("dddd");
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Note";
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, FpSpread1.Sheets[0].SheetCorner.ColumnCount].Text = "Thread - 1";
+                                            FpSpread1.Sheets[0].Cells[FpSpread1.Sheets[0].RowCount - 1, FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Text = "Thread - 2";
+                                            FarPoint.Web.Spread.TextCellType txt1 = new FarPoint.Web.Spread.TextCellType();
+                                            FarPoint.Web.Spread.TextCellType txt2 = new FarPoint.Web.Spread.TextCellType();
+                                            txt1.MaxLength = 20;
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].CellType = txt1;
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].CellType = txt2;
+                                            if (check == true)
+                                            {
+                                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = false;
+                                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = false;
+
+                                            }
+                                            else
+                                            {
+                                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = true;
+                                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = true;
+                                            }
+                                            if (holyday_stif == "0")
+                                            {
+                                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Locked = true;
+                                                FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Locked = true;
+
+                                            }
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].CellType = null;
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].BackColor = Color.White;
+                                            FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 2].Locked = true;
+                                        }
+                                    }
+                                    FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount].Width = 150;
+                                    FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Width = 150;
+                                }
+                                FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                                FpSpread1.Sheets[0].SetColumnSpan(1, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+                                FpSpread1.Sheets[0].SetColumnSpan(2, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
+
+                            }
+                        }
+                        string ffd;
+                        ffd = dt.ToString("ddd");
+                        loop123 = dayquery.ToString("dd");
+                        string dayquery2 = Convert.ToString(dayquery);
+                        string[] qqd;
+                        qqd = dayquery2.ToString().Split('/');
+                        if (qqd.Length > 1)
+                        {
+                            dayquery2 = qqd[1];
+                        }
+                        DateTime dt3 = new DateTime();
+                        DateTime dt21 = new DateTime();
+
+                        string rolldate11 = dt.ToString("MM/dd/yyy");
+                        string fromdate12 = dt.ToString("MM/dd/yyy");
+                        DateTime fdate1 = DateTime.ParseExact(rolldate11, "MM/dd/yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                        dt3 = fdate1;
+                        DateTime tdate22 = DateTime.ParseExact(fromdate12, "MM/dd/yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                        DateTime tdate2 = dt.AddDays(1);
+                        dt21 = tdate2;
+                        if (batch_Acad_stif == batchAryear && leveltype != "3")
+                        {
+                            spclass(dt3.ToString("MM/dd/yyy"), dt21.ToString("MM/dd/yyy"));
+                        }
+                        else
+                        {
+                            sp(dt3.ToString("MM/dd/yyy"), dt21.ToString("MM/dd/yyy"));
+                        }
+                        dt = dt.AddDays(1);
+                    }
+                }
+
+                if (FpSpread1.Sheets[0].RowCount > 0)
+                {
+                    Label5d.Visible = false; txtno.Visible = false;
+                    ddlmmdd.Visible = false;
+
+                    btnSave1.Visible = true;
+                    btnSave1.Enabled = true;
+                    div4.Visible = false;
+                    Button3.Visible = true;
+                    Button4.Visible = true;
+                    lblmsg.Visible = false;
+                    Fpspread1.Visible = true;
+                    Label5d.Visible = false; txtno.Visible = false;
+                   
+                    lblerrom.Visible = false;
+                    btnDayPrint.Visible = true;
+
+                    ddlmmdd.Visible = false;
+                    genEnabled = false;
+
+                }
+            }
+
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    private static string EscapeSqlValue(string value)
+    {
+        return value == null ? string.Empty : value.Replace("'", "''");
+    }
+
+    #endregion
+}
