@@ -33,7 +33,7 @@
                         <asp:Label ID="lblMonthOfExam" runat="server" Text="Month" CssClass="font"></asp:Label>
                     </td>
                     <td>
-                        <asp:DropDownList ID="ddlMonth" runat="server" CssClass="font" Width="88px" AutoPostBack="True"
+                        <asp:DropDownList ID="ddlmmdd" runat="server" CssClass="font" Width="88px" AutoPostBack="True"
                             OnSelectedIndexChanged="ddlMonth_SelectedIndexChanged">
                         </asp:DropDownList>
                     </td>
@@ -41,7 +41,7 @@
                         <asp:Label ID="Label13" runat="server" Text="Year" CssClass="font"></asp:Label>
                     </td>
                     <td>
-                        <asp:DropDownList ID="ddlYear" runat="server" CssClass="font" Width="85px" AutoPostBack="True"
+                        <asp:DropDownList ID="ddlmdyyyy" runat="server" CssClass="font" Width="85px" AutoPostBack="True"
                             OnSelectedIndexChanged="ddlYear_SelectedIndexChanged">
                         </asp:DropDownList>
                     </td>
@@ -83,12 +83,18 @@
                         <asp:TextBox ID="txtHolidays" runat="server" CssClass="font" Width="83px"></asp:TextBox>
                     </td>
                 </tr>
+                <tr id="trexamtype" runat="server">
+                    <td>
+                        <asp:DropDownList ID="ddlmagexamstatus" runat="server" CssClass="font" Visible="False">
+                        </asp:DropDownList>
+                    </td>
+                </tr>
             </table>
             <table>
                 <tr>
                     <td>
                         <asp:Button ID="btnsetting" runat="server" Text="Day and Session Setting" Font-Bold="True"
-                            Font-Size="Medium" Font-Names="Book Antiqua" OnClick="btnsettingclick" />
+                            Font-Size="Medium" Font-Names="Book Antiqua" OnClick="btnsetting_Click1" />
                     </td>
                     <td>
                         <asp:Button ID="btnsubject" runat="server" Text="Subject Priority" Font-Bold="True"
@@ -101,6 +107,14 @@
                     <td>
                         <asp:Button ID="btngen" runat="server" Text="Generate" Font-Bold="True" Font-Size="Medium"
                             Font-Names="Book Antiqua" OnClick="btngenerateclick" />
+                    </td>
+                    <td>
+                        <asp:RadioButtonList ID="rblExamdateMode" runat="server" CssClass="font" AutoPostBack="True"
+                            RepeatDirection="Horizontal" OnSelectedIndexChanged="rblExamdateMode_SelectedIndexChanged">
+                            <asp:ListItem Value="1">Day Wise</asp:ListItem>
+                            <asp:ListItem Value="2">Session Wise</asp:ListItem>
+                            <asp:ListItem Value="3">Both</asp:ListItem>
+                        </asp:RadioButtonList>
                     </td>
                 </tr>
             </table>
@@ -278,7 +292,7 @@
     </asp:Panel>
 </center>
     <asp:Panel ID="pnlHolidays" runat="server" BackColor="White" BorderWidth="1px" BorderColor="Black">
-        <asp:CheckBoxList ID="cblHolidays" runat="server" AutoPostBack="True" OnSelectedIndexChanged="cblHolidays_SelectedIndexChanged">
+        <asp:CheckBoxList ID="cbl_Holydays" runat="server" AutoPostBack="True" OnSelectedIndexChanged="cblHolidays_SelectedIndexChanged">
         </asp:CheckBoxList>
     </asp:Panel>
     <asp:CalendarExtender ID="cetxtexamstartdate" runat="server" TargetControlID="txtexamstartdate"
@@ -362,7 +376,7 @@
                                     </tr>
                                     <tr>
                                         <td>
-                                            <asp:Label ID="Label4" runat="server" Text="Education" Font-Bold="True" Font-Names="Book Antiqua"
+                                            <asp:Label ID="edu_level" runat="server" Text="Education" Font-Bold="True" Font-Names="Book Antiqua"
                                                 Font-Size="Medium"></asp:Label>
                                             <asp:DropDownList ID="ddledu" runat="server" Width="100px" AutoPostBack="True" Font-Bold="True"
                                                 Font-Names="Book Antiqua" Font-Size="Medium" OnSelectedIndexChanged="ddledusel">
@@ -379,7 +393,7 @@
                                                 <asp:ListItem Value="1">FN</asp:ListItem>
                                                 <asp:ListItem Value="2">AN</asp:ListItem>
                                             </asp:DropDownList>
-                                            <asp:Label ID="Label12" runat="server" Text="Copy To" Font-Bold="True" Font-Names="Book Antiqua"
+                                            <asp:Label ID="lblcopyto" runat="server" Text="Copy To" Font-Bold="True" Font-Names="Book Antiqua"
                                                 Font-Size="Medium"></asp:Label>
                                             <asp:TextBox ID="txt_copy" runat="server" CssClass="Dropdown_Txt_Box" ReadOnly="true"
                                                 Width="140px" Height="20px" Font-Bold="True" Font-Names="Book Antiqua" Font-Size="Medium">--Select--</asp:TextBox>
@@ -403,7 +417,7 @@
                                                 Font-Names="Book Antiqua" OnClick="btnkclick" />
                                             <asp:TextBox ID="txtvl" runat="server" ReadOnly="true" Font-Size="Medium" Font-Names="Book Antiqua"></asp:TextBox>
                                             <asp:Button ID="Button7" runat="server" Text="Copy" Font-Bold="True" Font-Size="Medium"
-                                                Font-Names="Book Antiqua" OnClick="btnCopyclick" />
+                                                Font-Names="Book Antiqua" OnClick="bntcopytoexam" />
                                         </td>
                                     </tr>
                                 </table>
@@ -428,7 +442,7 @@
                     <asp:DropDownList ID="ddlmd" runat="server" Width="100px" AutoPostBack="True" Font-Bold="True"
                         Font-Names="Book Antiqua" Font-Size="Medium" OnSelectedIndexChanged="ddlmd_SelectedIndexChanged">
                     </asp:DropDownList>
-                    <asp:Label ID="Label8" runat="server" Text="Education" Font-Bold="True" Font-Names="Book Antiqua"
+                    <asp:Label ID="Label4" runat="server" Text="Education" Font-Bold="True" Font-Names="Book Antiqua"
                         Font-Size="Medium"></asp:Label>
                     <asp:DropDownList ID="ddleduc" runat="server" Width="100px" AutoPostBack="True" Font-Bold="True"
                         Font-Names="Book Antiqua" Font-Size="Medium" OnSelectedIndexChanged="ddleduselectvl">
@@ -440,6 +454,8 @@
                     </asp:DropDownList>
                     <asp:Button ID="Button1" runat="server" Text="Ok" Font-Bold="True" Font-Size="Medium"
                         Font-Names="Book Antiqua" OnClick="btnokclick" />
+                    <asp:Button ID="btnCheckTimeTableLockUnlock" runat="server" Text="Lock" Font-Bold="True"
+                        Font-Size="Medium" Font-Names="Book Antiqua" OnClick="btnCheckTimeTableLockUnlock_Click" />
                 </td>
             </tr>
             <tr>
@@ -495,4 +511,33 @@
         <asp:Label ID="lblbatcherror" runat="server" Font-Bold="True" Font-Names="Book Antiqua"
             Font-Size="Medium" ForeColor="Red"></asp:Label>
     </asp:Panel>
+</asp:Content>
+<asp:Content ID="Content3" ContentPlaceHolderID="TimeTableContent" runat="Server">
+    <div id="divbulkexam" runat="server">
+    </div>
+    <div id="generatediv" runat="server">
+        <div id="div2" runat="server">
+        </div>
+        <div id="div3" runat="server">
+        </div>
+        <div id="div4" runat="server">
+        </div>
+        <asp:Label ID="Label5d" runat="server" Text="No" CssClass="font"></asp:Label>
+        <asp:TextBox ID="txtno" runat="server" CssClass="font" Width="60px"></asp:TextBox>
+        <asp:Panel ID="Panel1" runat="server">
+            <div id="divFpSpread" runat="server">
+                <FarPoint:FpSpread ID="Fpspread1" runat="server" BorderColor="Black" BorderStyle="Solid"
+                    BorderWidth="0px">
+                    <Sheets>
+                        <FarPoint:SheetView SheetName="Sheet1" GridLineColor="Black">
+                        </FarPoint:SheetView>
+                    </Sheets>
+                </FarPoint:FpSpread>
+            </div>
+            <asp:Button ID="btnSave1" runat="server" Text="Save" Visible="False" Font-Bold="True"
+                Font-Size="Medium" Font-Names="Book Antiqua" OnClick="btnSave1_Click" />
+            <asp:Button ID="btnDayPrint" runat="server" Text="Print" Visible="False" Font-Bold="True"
+                Font-Size="Medium" Font-Names="Book Antiqua" OnClientClick="window.print(); return false;" />
+        </asp:Panel>
+    </div>
 </asp:Content>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Drawing;
 using System.Linq;
@@ -21,13 +22,28 @@ public partial class ExamTimeTable : System.Web.UI.Page
     string batchdegeree = string.Empty;
     bool centcont_flag = false;
     double nsec = 0;
+    DAccess2 da = new DAccess2();
+    DataSet ds = new DataSet();
+    Hashtable ht = new Hashtable() { { "1", "1" }, { "2", "2" } };
+    Hashtable hat6 = new Hashtable();
+    int session = 0;
+    int sec = 0;
+    int colspan = 0;
+    string year = string.Empty;
+    string str2 = string.Empty;
+    string holidayname = string.Empty;
+    string startDate1 = string.Empty;
+    bool genEnabled = true;
+    bool OperationFlag = false;
+    bool newtimetable = true;
+    Label lblerrom { get { return lblerror; } }
     #endregion
 
     #region Page Load
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
-            txtcopy.Attributes.Add("readonly", "readonly");
+            txt_copy.Attributes.Add("readonly", "readonly");
         lblerror.Visible = false;
         panel3.Visible = false;
         
@@ -37,13 +53,14 @@ public partial class ExamTimeTable : System.Web.UI.Page
             Fpspread1.Visible = false;
             panel3.Visible = false;
            
-            rblDayWiseOrSession.SelectedIndex = 0;
+            rblExamdateMode.SelectedIndex = 0;
             loadcoll();
             checkexam();
             checkexamgenmode();
             trexamtype.Visible = false;
 
             loadcoeyearandsem();
+            loadtimeandholidays();
         }
 
         loadexamyear();
@@ -185,7 +202,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         }
                         else
                         {
-                            string clgcod = Convert.ToString(FpSpread1.Sheets[0].Cells[v, 2].Tag);
+                            string clgcod = Convert.ToString(FpSpread1.Sheets[0].Cells[v, 1].Tag);
                             string deptcode = FpSpread1.Sheets[0].Cells[v, 2].Note;
                             string edulevel = FpSpread1.Sheets[0].Cells[v, 3].Tag.ToString();
                             string batchyearvalue = EscapeSqlValue(Convert.ToString(FpSpread1.Sheets[0].Cells[v, 4].Value));
@@ -329,8 +346,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     }
                 }
             }
-            if (ddlYear.Items.Count > 0)
-                year = Convert.ToString(ddlYear.SelectedValue);
+            if (ddlmdyyyy.Items.Count > 0)
+                year = Convert.ToString(ddlmdyyyy.SelectedValue);
             Fpspread1.Sheets[0].ColumnCount = (rblExamdateMode.SelectedValue != "2") ? totnsec : Convert.ToInt16(Fpspread1.Sheets[0].ColumnCount) + totnsec;
             Fpspread1.Sheets[0].RowHeader.Visible = false;
             FarPoint.Web.Spread.StyleInfo titlespanh = new FarPoint.Web.Spread.StyleInfo();
@@ -637,6 +654,642 @@ public partial class ExamTimeTable : System.Web.UI.Page
     }
     #endregion
 
+    #region Load Dropdown
+
+    public void loadcoll()
+    {
+        try
+        {
+            Hashtable hat = new Hashtable();
+            hat.Add("@college", Convert.ToString(Session["collegecode"]));
+            ds = da.select_method("select distinct Edu_Level from Degree where College_Code=@college order by Edu_Level", hat, "text");
+            foreach (DropDownList ddl in new DropDownList[] { ddleduc, ddledu, ddlbatchedu })
+            {
+                ddl.DataSource = ds;
+                ddl.DataTextField = "Edu_Level";
+                ddl.DataValueField = "Edu_Level";
+                ddl.DataBind();
+            }
+            binddegree("%");
+            ddlmd.DataSource = ds;
+            ddlmd.DataTextField = "degree";
+            ddlmd.DataValueField = "Degree_Code";
+            ddlmd.DataBind();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    public void binddegree(string edulevel)
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@college", Convert.ToString(Session["collegecode"]));
+        hat.Add("@edu", edulevel);
+        ds = da.select_method("select d.Degree_Code,concat(c.Course_Name,'-',t.Dept_Name) as degree from Degree d,Course c,Department t where c.Course_Id=d.Course_Id and t.Dept_Code=d.Dept_Code and d.College_Code=@college and d.Edu_Level like @edu order by d.Degree_Code", hat, "text");
+        ddlcpfrom.DataSource = ds;
+        ddlcpfrom.DataTextField = "degree";
+        ddlcpfrom.DataValueField = "Degree_Code";
+        ddlcpfrom.DataBind();
+        cheklist_copyto.DataSource = ds;
+        cheklist_copyto.DataTextField = "degree";
+        cheklist_copyto.DataValueField = "Degree_Code";
+        cheklist_copyto.DataBind();
+        txt_copy.Text = "--Select--";
+    }
+
+    public void loadcoeyearandsem()
+    {
+        try
+        {
+            Hashtable hat = new Hashtable();
+            hat.Add("@college", Convert.ToString(Session["collegecode"]));
+            ds = da.select_method("select distinct r.Batch_Year,d.Edu_Level from Registration r,Degree d where r.Degree_Code=d.Degree_Code and r.College_Code=@college order by r.Batch_Year desc", hat, "text");
+            ddlyears.Items.Clear();
+            foreach (DataRow dr in ds.Tables[0].Rows)
+            {
+                string batchyear = dr["Batch_Year"].ToString();
+                string included = batchsetting(dr["Edu_Level"].ToString());
+                if ((included == "" || ("," + included + ",").Contains("," + batchyear + ",")) && ddlyears.Items.FindByValue(batchyear) == null)
+                    ddlyears.Items.Add(batchyear);
+            }
+            bindsem();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    public void bindsem()
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@degree", ddlmd.SelectedValue);
+        ds = da.select_method("select distinct Current_Semester from Registration where Degree_Code=@degree and Current_Semester is not null order by Current_Semester", hat, "text");
+        dddyr.DataSource = ds;
+        dddyr.DataTextField = "Current_Semester";
+        dddyr.DataValueField = "Current_Semester";
+        dddyr.DataBind();
+    }
+
+    public string batchsetting(string edulevel)
+    {
+        DataSet dssetting = da.select_method("select LinkValue from New_InsPack_SrignetWH where LinkName=@link and user_code=@user and college_code=@college", batchsettinghat(edulevel), "text");
+        return dssetting.Tables[0].Rows.Count > 0 ? dssetting.Tables[0].Rows[0][0].ToString() : "";
+    }
+
+    public Hashtable batchsettinghat(string edulevel)
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@link", "ExamTimeBatchYearSettings" + edulevel);
+        hat.Add("@user", Convert.ToString(Session["usercode"]));
+        hat.Add("@college", Convert.ToString(Session["collegecode"]));
+        return hat;
+    }
+
+    public void loadexamyear()
+    {
+        try
+        {
+            bool bind = ddlmmdd.Items.Count == 0;
+            hat6.Clear();
+            for (int m = 1; m <= 12; m++)
+            {
+                string monthname = System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(m);
+                hat6.Add(monthname, m.ToString());
+                if (bind)
+                    ddlmmdd.Items.Add(new ListItem(monthname, m.ToString()));
+            }
+            if (bind)
+            {
+                for (int y = DateTime.Now.Year - 1; y <= DateTime.Now.Year + 1; y++)
+                    ddlmdyyyy.Items.Add(y.ToString());
+                ddlmmdd.SelectedValue = DateTime.Now.Month.ToString();
+                ddlmdyyyy.SelectedValue = DateTime.Now.Year.ToString();
+            }
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    public void loadtimeandholidays()
+    {
+        foreach (DropDownList ddl in new DropDownList[] { ddltheoryStartTimeamHrs, ddltheoryendtimeamHrs, ddlTheoryStartTimeHrsPm, ddlTheoryEndTimeHrsPm, ddlpracstarttimeamHrs, ddlpracendtimeamHrs, ddlpracstarttimePmHrs, ddlpracendtimePmHrs })
+        {
+            for (int h = 1; h <= 12; h++)
+                ddl.Items.Add(h.ToString());
+        }
+        foreach (DropDownList ddl in new DropDownList[] { ddltheoryStartTimeamMin, ddltheoryendtimeamMin, ddlTheoryStartTimeMinPm, ddlTheoryEndTimeMinPm, ddlpracstarttimeamMin, ddlpracendtimeamMin, ddlpracstarttimePmMin, ddlpracendtimePmMin })
+        {
+            for (int m = 0; m < 60; m += 5)
+                ddl.Items.Add(m.ToString("00"));
+        }
+        loadampm();
+        for (int d = 1; d <= 7; d++)
+            cbl_Holydays.Items.Add(new ListItem(((DayOfWeek)(d % 7)).ToString(), d.ToString()));
+    }
+
+    public void loadampm()
+    {
+        foreach (DropDownList ddl in new DropDownList[] { ddltheoryendtimeampm, ddlTheoryendtimePmam, ddlpracendtimeAmPm, ddlpracendtimePmAm })
+        {
+            ddl.Items.Clear();
+            ddl.Items.Add("AM");
+            ddl.Items.Add("PM");
+        }
+    }
+
+    public void inidbinddropdown()
+    {
+        loadcoll();
+        bindsem();
+        loadampm();
+    }
+
+    public string deptcode()
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@degree", ddlmd.SelectedValue);
+        ds = da.select_method("select Dept_Code from Degree where Degree_Code=@degree", hat, "text");
+        return ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : "";
+    }
+
+    #endregion
+
+    #region Time Table
+
+    public void GetTotNoSec(string sess)
+    {
+        session = Convert.ToInt32(sess);
+        nsec = (session == 1 || session == 2) ? 1 : 0;
+    }
+
+    public string GetCorrespondingKey(string value, Hashtable table)
+    {
+        foreach (DictionaryEntry entry in table)
+        {
+            if (Convert.ToString(entry.Value) == value)
+                return Convert.ToString(entry.Key);
+        }
+        return null;
+    }
+
+    public void caltime(int row)
+    {
+        DropDownList[,] time = { { ddltheoryStartTimeamHrs, ddltheoryStartTimeamMin, ddltheoryendtimeamHrs, ddltheoryendtimeamMin, ddltheoryendtimeampm }, { ddlTheoryStartTimeHrsPm, ddlTheoryStartTimeMinPm, ddlTheoryEndTimeHrsPm, ddlTheoryEndTimeMinPm, ddlTheoryendtimePmam }, { ddlpracstarttimeamHrs, ddlpracstarttimeamMin, ddlpracendtimeamHrs, ddlpracendtimeamMin, ddlpracendtimeAmPm }, { ddlpracstarttimePmHrs, ddlpracstarttimePmMin, ddlpracendtimePmHrs, ddlpracendtimePmMin, ddlpracendtimePmAm } };
+        TextBox[] duration = { txtTheoryDurationam, txtTheoryDurationpm, txtpracdurationam, txtpracdurationpm };
+        try
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
+            DateTime start = DateTime.ParseExact(time[row, 0].SelectedValue + ":" + time[row, 1].SelectedValue + (row % 2 == 0 ? " AM" : " PM"), "h:mm tt", culture);
+            DateTime end = DateTime.ParseExact(time[row, 2].SelectedValue + ":" + time[row, 3].SelectedValue + " " + time[row, 4].SelectedValue, "h:mm tt", culture);
+            duration[row].Text = end > start ? (end - start).ToString("h\\:mm") : "";
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    public void sp(string date, string nextdate)
+    {
+        addexamday(date, "Subject_Type<>'Markentry'");
+    }
+
+    public void spclass(string date, string nextdate)
+    {
+        addexamday(date, "Subject_Type='Markentry' and HeaderCode is not null");
+    }
+
+    public void addexamday(string date, string subjectfilter)
+    {
+        try
+        {
+            DateTime day = Convert.ToDateTime(date);
+            FarPoint.Web.Spread.SheetView sheet = Fpspread1.Sheets[0];
+            if (newtimetable)
+            {
+                newtimetable = false;
+                if (sheet.ColumnCount == 0)
+                {
+                    rblExamdateMode.SelectedValue = "1";
+                    rblExamdateMode_SelectedIndexChanged(rblExamdateMode, EventArgs.Empty);
+                }
+                sheet.RowCount = 0;
+                sheet.ColumnCount = Math.Max(sheet.ColumnCount, 8);
+                string[] header = { "S.No", "Date", "Day", "Degree", "Batch", "Semester", "FN", "AN" };
+                for (int c = 0; c < header.Length; c++)
+                    sheet.ColumnHeader.Cells[0, c].Text = header[c];
+            }
+            int row = sheet.RowCount;
+            sheet.RowCount = row + 1;
+            sheet.Cells[row, 0].Text = (row + 1).ToString();
+            sheet.Cells[row, 1].Text = day.ToString("dd-MM-yyyy");
+            sheet.Cells[row, 2].Text = day.ToString("dddd");
+            sheet.Cells[row, 3].Text = ddlmd.SelectedItem.Text;
+            sheet.Cells[row, 3].Tag = ddlmd.SelectedValue;
+            sheet.Cells[row, 4].Text = ddlyears.SelectedItem.Text;
+            sheet.Cells[row, 5].Text = dddyr.SelectedItem.Text;
+            Hashtable hat = new Hashtable();
+            hat.Add("@date", day);
+            ds = da.select_method("select holiday_desc,holiday_status from exam_time_holiday where exam_date=@date", hat, "text");
+            string holidays = cbl_Holydays.Items[((int)day.DayOfWeek + 6) % 7].Selected ? "FN,AN" : "";
+            foreach (DataRow dr in ds.Tables[0].Rows)
+                holidays += dr["holiday_status"].ToString() == "0" ? ",FN,AN" : "," + dr["holiday_desc"];
+            hat.Clear();
+            hat.Add("@degree", ddlmd.SelectedValue);
+            hat.Add("@batch", Convert.ToInt32(ddlyears.SelectedItem.Text));
+            hat.Add("@sem", Convert.ToInt32(dddyr.SelectedValue));
+            DataSet dssubject = da.select_method("select subject_no,subject_code,subject_name,coalesce(session,'FN') as session from subject where degree_code=@degree and batch_year=@batch and semester=@sem and " + subjectfilter + " order by priority,subject_code", hat, "text");
+            string[] sessions = { "FN", "AN" };
+            for (int s = 0; s < sessions.Length; s++)
+            {
+                if (holidays.Contains(sessions[s]))
+                {
+                    sheet.Cells[row, 6 + s].Text = "Holiday";
+                    continue;
+                }
+                foreach (DataRow dr in dssubject.Tables[0].Rows)
+                {
+                    bool placed = false;
+                    for (int r = 0; r < row && !placed; r++)
+                        placed = Convert.ToString(sheet.Cells[r, 6].Tag) == dr["subject_no"].ToString() || Convert.ToString(sheet.Cells[r, 7].Tag) == dr["subject_no"].ToString();
+                    if (!placed && dr["session"].ToString() == sessions[s])
+                    {
+                        sheet.Cells[row, 6 + s].Text = dr["subject_code"] + " - " + dr["subject_name"];
+                        sheet.Cells[row, 6 + s].Tag = dr["subject_no"].ToString();
+                        break;
+                    }
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    #endregion
+
+    #region Spread
+
+    public void loadsubjectspread()
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@college", Convert.ToString(Session["collegecode"]));
+        hat.Add("@type", ddltp.SelectedValue);
+        hat.Add("@mode", ddltype.SelectedValue == "0" ? 1 : 0);
+        ds = da.select_method("select s.subject_no,s.subject_code,s.subject_name,s.batch_year,s.semester,s.priority,s.session,d.Degree_Code,d.College_Code,d.Edu_Level,concat(c.Course_Name,'-',t.Dept_Name) as degree from subject s,Degree d,Course c,Department t where s.degree_code=d.Degree_Code and c.Course_Id=d.Course_Id and t.Dept_Code=d.Dept_Code and d.College_Code=@college and s.Subject_Type=@type and s.semester % 2=@mode order by d.Degree_Code,s.batch_year,s.priority,s.subject_code", hat, "text");
+        FarPoint.Web.Spread.SheetView sheet = FpSpread1.Sheets[0];
+        sheet.RowCount = 0;
+        sheet.ColumnCount = 0;
+        sheet.ColumnCount = 11;
+        sheet.RowHeader.Visible = false;
+        sheet.ColumnHeader.Cells.RowCount = 1;
+        sheet.ColumnHeader.Spans.Clear();
+        string[] header = { "S.No", "College", "Degree", "Education", "Batch Year", "Semester", "Subject Code", "Subject Name", "Priority", "Session", "Set" };
+        for (int c = 0; c < header.Length; c++)
+        {
+            sheet.ColumnHeader.Cells[0, c].Text = header[c];
+            sheet.Columns[c].Locked = c != 8;
+            sheet.Columns[c].CellType = null;
+            sheet.Columns[c].BackColor = Color.Empty;
+        }
+        foreach (DataRow dr in ds.Tables[0].Rows)
+        {
+            int row = sheet.RowCount;
+            sheet.RowCount = row + 1;
+            object[] values = { row + 1, dr["College_Code"], dr["degree"], dr["Edu_Level"], dr["batch_year"], dr["semester"], dr["subject_code"], dr["subject_name"], dr["priority"], dr["session"], "Set" };
+            for (int c = 0; c < values.Length; c++)
+                sheet.Cells[row, c].Text = Convert.ToString(values[c]);
+            sheet.Cells[row, 1].Tag = dr["College_Code"].ToString();
+            sheet.Cells[row, 2].Tag = dr["Degree_Code"].ToString();
+            sheet.Cells[row, 2].Note = dr["Degree_Code"].ToString();
+            sheet.Cells[row, 3].Tag = dr["Edu_Level"].ToString();
+            sheet.Cells[row, 6].Tag = dr["subject_no"].ToString();
+            sheet.Cells[row, 10].CellType = new FarPoint.Web.Spread.ButtonCellType();
+        }
+        FpSpread1.Visible = true;
+    }
+
+    public void loadholidayspread()
+    {
+        DateTime start = DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", null);
+        DateTime end = DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", null);
+        Hashtable hat = new Hashtable();
+        hat.Add("@start", start);
+        hat.Add("@end", end);
+        ds = da.select_method("select exam_date,holiday_desc,holiday_status from exam_time_holiday where exam_date between @start and @end", hat, "text");
+        FarPoint.Web.Spread.SheetView sheet = FpSpread2.Sheets[0];
+        sheet.RowCount = 0;
+        sheet.ColumnCount = 4;
+        sheet.RowHeader.Visible = false;
+        string[] header = { "Date", "Day", "FN", "AN" };
+        for (int c = 0; c < header.Length; c++)
+            sheet.ColumnHeader.Cells[0, c].Text = header[c];
+        for (DateTime day = start; day <= end; day = day.AddDays(1))
+        {
+            int row = sheet.RowCount;
+            sheet.RowCount = row + 1;
+            sheet.Cells[row, 0].Text = day.ToString("dd-MM-yyyy");
+            sheet.Cells[row, 1].Text = day.ToString("dddd");
+            string holidays = "";
+            foreach (DataRow dr in ds.Tables[0].Rows)
+            {
+                if (Convert.ToDateTime(dr["exam_date"]) == day)
+                    holidays += dr["holiday_status"].ToString() == "0" ? "FN,AN" : dr["holiday_desc"].ToString();
+            }
+            for (int c = 2; c <= 3; c++)
+            {
+                sheet.Cells[row, c].CellType = new FarPoint.Web.Spread.ButtonCellType();
+                sheet.Cells[row, c].Text = holidays.Contains(header[c]) ? "Holiday" : "Exam";
+            }
+        }
+        FpSpread2.Visible = true;
+        Button3.Visible = true;
+        Button4.Visible = true;
+    }
+
+    public void loadbatchspread()
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@college", Convert.ToString(Session["collegecode"]));
+        hat.Add("@edu", ddlbatchedu.SelectedValue);
+        ds = da.select_method("select distinct r.Batch_Year from Registration r,Degree d where r.Degree_Code=d.Degree_Code and r.College_Code=@college and d.Edu_Level=@edu order by r.Batch_Year desc", hat, "text");
+        string included = "," + batchsetting(ddlbatchedu.SelectedValue) + ",";
+        FarPoint.Web.Spread.SheetView sheet = FpBatchSetting.Sheets[0];
+        sheet.RowCount = 0;
+        sheet.ColumnCount = 2;
+        sheet.RowHeader.Visible = false;
+        sheet.ColumnHeader.Cells[0, 0].Text = "Batch Year";
+        sheet.ColumnHeader.Cells[0, 1].Text = "Include";
+        foreach (DataRow dr in ds.Tables[0].Rows)
+        {
+            int row = sheet.RowCount;
+            sheet.RowCount = row + 1;
+            sheet.Cells[row, 0].Text = dr["Batch_Year"].ToString();
+            sheet.Cells[row, 0].Locked = true;
+            sheet.Cells[row, 1].CellType = new FarPoint.Web.Spread.ButtonCellType();
+            sheet.Cells[row, 1].Text = included == ",," || included.Contains("," + dr["Batch_Year"] + ",") ? "Include" : "Exclude";
+        }
+    }
+
+    public void checkcharacter()
+    {
+        try
+        {
+            panel3.Visible = true;
+            lblerror.Visible = true;
+            lblerror.Text = "Please Select the Copy To Degree";
+            foreach (ListItem li in cheklist_copyto.Items)
+            {
+                if (li.Selected && li.Value != ddlcpfrom.SelectedValue)
+                {
+                    Hashtable hat = new Hashtable();
+                    hat.Add("@from", ddlcpfrom.SelectedValue);
+                    hat.Add("@to", li.Value);
+                    da.select_method("update subject set priority=f.priority,session=f.session from subject f where f.degree_code=@from and subject.degree_code=@to and subject.subject_code=f.subject_code", hat, "text");
+                    lblerror.Text = "Copied Successfully";
+                }
+            }
+            loadsubjectspread();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    #endregion
+
+    #region SelectedIndexChanged
+
+    protected void ddlMonth_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        setexamdates();
+    }
+
+    protected void ddlYear_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        setexamdates();
+    }
+
+    public void setexamdates()
+    {
+        DateTime first = new DateTime(Convert.ToInt32(ddlmdyyyy.SelectedValue), Convert.ToInt32(ddlmmdd.SelectedValue), 1);
+        txtexamstartdate.Text = first.ToString("dd-MM-yyyy");
+        txtExamFinishDate.Text = first.AddMonths(1).AddDays(-1).ToString("dd-MM-yyyy");
+    }
+
+    protected void cblHolidays_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        txtHolidays.Text = cbl_Holydays.Items.Cast<ListItem>().Count(li => li.Selected).ToString();
+    }
+
+    protected void ddltheoryStartTimeamHrs_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(0);
+    }
+
+    protected void ddltheoryStartTimeamMin_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(0);
+    }
+
+    protected void ddltheoryendtimeamHrs_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(0);
+    }
+
+    protected void ddltheoryendtimeamMin_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(0);
+    }
+
+    protected void ddltheoryendtimeampm_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(0);
+    }
+
+    protected void ddlTheoryStartTimeHrsPm_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(1);
+    }
+
+    protected void ddlTheoryStartTimeMinPm_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(1);
+    }
+
+    protected void ddlTheoryEndTimeHrsPm_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(1);
+    }
+
+    protected void ddlTheoryEndTimeMinPm_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(1);
+    }
+
+    protected void ddlpracstarttimeamHrs_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(2);
+    }
+
+    protected void ddlpracstarttimeamMin_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(2);
+    }
+
+    protected void ddlpracendtimeamHrs_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(2);
+    }
+
+    protected void ddlpracendtimeamMin_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(2);
+    }
+
+    protected void ddlpracendtimeAmPm_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(2);
+    }
+
+    protected void ddlpracstarttimePmHrs_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(3);
+    }
+
+    protected void ddlpracstarttimePmMin_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(3);
+    }
+
+    protected void ddlpracendtimePmHrs_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(3);
+    }
+
+    protected void ddlpracendtimePmMin_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        caltime(3);
+    }
+
+    protected void ddlmd_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            bindsem();
+            cehckUnilockUnilock(deptcode());
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void ddleduselectvl(object sender, EventArgs e)
+    {
+        try
+        {
+            bindsem();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void FpSpread2_command(object sender, FarPoint.Web.Spread.SpreadCommandEventArgs e)
+    {
+        FarPoint.Web.Spread.Cell cell = FpSpread2.Sheets[0].Cells[e.Row, e.Column];
+        cell.Text = cell.Text == "Exam" ? "Holiday" : "Exam";
+    }
+
+    protected void ddltype_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            loadsubjectspread();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void FpSpread1_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        FarPoint.Web.Spread.SheetView sheet = FpSpread1.Sheets[0];
+        for (int r = 0; r < sheet.RowCount; r++)
+        {
+            for (int c = 0; c < sheet.ColumnCount; c++)
+                sheet.Cells[r, c].BackColor = r == sheet.ActiveRow ? sheet.SelectionBackColor : Color.Empty;
+        }
+    }
+
+    protected void ddledusel(object sender, EventArgs e)
+    {
+        try
+        {
+            panel3.Visible = true;
+            binddegree(ddledu.SelectedValue);
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void checkcopyto_CheckedChanged(object sender, EventArgs e)
+    {
+        foreach (ListItem li in cheklist_copyto.Items)
+            li.Selected = checkcopyto.Checked;
+        cheklist_copyto_SelectedIndexChanged(sender, e);
+    }
+
+    protected void cheklist_copyto_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        panel3.Visible = true;
+        int count = cheklist_copyto.Items.Cast<ListItem>().Count(li => li.Selected);
+        txt_copy.Text = count == 0 ? "--Select--" : "Degree (" + count + ")";
+    }
+
+    protected void ddlbatchedu_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            loadbatchspread();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void FpBatchSetting_command(object sender, FarPoint.Web.Spread.SpreadCommandEventArgs e)
+    {
+        FarPoint.Web.Spread.Cell cell = FpBatchSetting.Sheets[0].Cells[e.Row, e.Column];
+        cell.Text = cell.Text == "Include" ? "Exclude" : "Include";
+    }
+
+    #endregion
+
     protected void bntcopytoexam(object sender, EventArgs e)
     {
         checkcharacter();
@@ -916,7 +1569,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             int totexdays = 0;
             Normalstaff_stif = "";
             extrastaff_stif = "";
-            holyday_stif = cblHolidays.SelectedIndex.ToString();
+            holyday_stif = cbl_Holydays.SelectedIndex.ToString();
             DateTime dayscount = new DateTime();
             int totcount = FpSpread1.Sheets[0].RowCount;
             string fromday = string.Empty;
@@ -934,7 +1587,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             }
             else
             {
-                DataSet exdatecount = da.select_method_wo_parameter("select datediff(day,Exam_StartDate,Exam_EndDate)as exdays from coe_semester_detail where Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and Degree_Code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and Current_Semester ='" + EscapeSqlValue(ddleducavalue1.Text.ToString()) + "'", "text");
+                DataSet exdatecount = da.select_method_wo_parameter("select datediff(day,Exam_StartDate,Exam_EndDate)as exdays from coe_semester_detail where Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and Degree_Code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and Current_Semester ='" + EscapeSqlValue(dddyr.Text.ToString()) + "'", "text");
 
                 if (exdatecount.Tables[0].Rows.Count > 0)
                 {
@@ -971,7 +1624,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 string dayss = ts1;
                 double dayss1 = 0;
                 dayss1 = Convert.ToDouble(dayss) + 1;
-                string get = "select a.Exam_Date,a.holiday_desc,a.holiday_status  from exam_timetable e,exam_time_holiday a where a.exam_date=e.exam_date and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(ddleducavalue1.Text.ToString()) + "' and a.Exam_Date between '" + dy1 + "' and '" + dt1 + "'";
+                string get = "select a.Exam_Date,a.holiday_desc,a.holiday_status  from exam_timetable e,exam_time_holiday a where a.exam_date=e.exam_date and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.Text.ToString()) + "' and a.Exam_Date between '" + dy1 + "' and '" + dt1 + "'";
                 str2 = get;
                 ds = da.select_method_wo_parameter(str2, "Text");
                 if (ds.Tables[0].Rows.Count > 0)
@@ -1214,7 +1867,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
 
                         if (batch_Acad_stif == batchAryear && leveltype != "3")
                         {
-                            string headercs = "select distinct header_id from subject where Subject_Type ='Markentry' and semester='" + EscapeSqlValue(ddleducavalue1.SelectedValue.ToString()) + "'";
+                            string headercs = "select distinct header_id from subject where Subject_Type ='Markentry' and semester='" + EscapeSqlValue(dddyr.SelectedValue.ToString()) + "'";
 
                             bool check = false;
                             DataSet ddlcheck = new DataSet();
@@ -1228,7 +1881,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                                     FpSpread1.Sheets[0].RowCount = FpSpread1.Sheets[0].RowCount + 1;
                                     int cvv = Convert.ToInt32(ddlcheck.Tables[0].Rows[i]["header_id"]);
                                     string header = da.GetFunctionv("select Header_Name from Mark_HeaderName where Header_ID  in ('" + cvv + "') ");
-                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dayquery.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(ddleducavalue1.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + cvv + "'";
+                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dayquery.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + cvv + "'";
                                     ds = da.select_method_wo_parameter(Loading, "Text");
                                     if (ds.Tables[0].Rows.Count > 0)
                                     {
@@ -1342,6 +1995,279 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 }
             }
 
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnsetting_Click1(object sender, EventArgs e)
+    {
+        try
+        {
+            panel4.Visible = true;
+            pnlvisible.Visible = false;
+            panel6.Visible = false;
+            BatchSetPanel.Visible = false;
+            lblmsg.Visible = false;
+            if (ddlmd.Items.Count == 0)
+                inidbinddropdown();
+            cehckUnilockUnilock(deptcode());
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnc_click(object sender, EventArgs e)
+    {
+        panel4.Visible = false;
+        pnlvisible.Visible = true;
+    }
+
+    protected void btnokclick(object sender, EventArgs e)
+    {
+        try
+        {
+            lblmsg.Visible = false;
+            if (txtexamstartdate.Text.Trim() == "" || txtExamFinishDate.Text.Trim() == "")
+            {
+                FpSpread2.Visible = false;
+                lblmsg.Visible = true;
+                lblmsg.Text = "Please Enter the Start Date and Finish Date";
+                return;
+            }
+            loadholidayspread();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnset(object sender, EventArgs e)
+    {
+        try
+        {
+            FarPoint.Web.Spread.SheetView sheet = FpSpread2.Sheets[0];
+            btnreset(sender, e);
+            for (int r = 0; r < sheet.RowCount; r++)
+            {
+                string holidays = string.Join(",", new string[] { "FN", "AN" }.Where((s, i) => sheet.Cells[r, 2 + i].Text == "Holiday").ToArray());
+                if (holidays != "")
+                {
+                    Hashtable hat = new Hashtable();
+                    hat.Add("@date", DateTime.ParseExact(sheet.Cells[r, 0].Text, "dd-MM-yyyy", null));
+                    hat.Add("@desc", holidays);
+                    hat.Add("@status", holidays == "FN,AN" ? 0 : 1);
+                    da.select_method("insert into exam_time_holiday (exam_date,holiday_desc,holiday_status) values (@date,@desc,@status)", hat, "text");
+                }
+            }
+            loadholidayspread();
+            lblmsg.Visible = true;
+            lblmsg.Text = "Saved Successfully";
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnreset(object sender, EventArgs e)
+    {
+        try
+        {
+            Hashtable hat = new Hashtable();
+            hat.Add("@start", DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", null));
+            hat.Add("@end", DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", null));
+            da.select_method("delete from exam_time_holiday where exam_date between @start and @end", hat, "text");
+            loadholidayspread();
+            lblmsg.Visible = true;
+            lblmsg.Text = "Reset Successfully";
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnCheckTimeTableLockUnlock_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            string dept = deptcode();
+            Hashtable hat = new Hashtable();
+            hat.Add("@dept", dept);
+            hat.Add("@lock", btnCheckTimeTableLockUnlock.Text == "Lock" ? 1 : 0);
+            da.select_method("update special_hr_dept set Uni_Lock=@lock where dept_code=@dept; insert into special_hr_dept (dept_code,Uni_Lock) select @dept,@lock where not exists (select 1 from special_hr_dept where dept_code=@dept)", hat, "text");
+            cehckUnilockUnilock(dept);
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnsubjectclick(object sender, EventArgs e)
+    {
+        try
+        {
+            if (ddltp.Items.Count == 0)
+            {
+                ddltp.Items.Add("Theory");
+                ddltp.Items.Add("Practical");
+            }
+            panel6.Visible = true;
+            pnlvisible.Visible = false;
+            panel4.Visible = false;
+            BatchSetPanel.Visible = false;
+            loadsubjectspread();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btn_click(object sender, EventArgs e)
+    {
+        panel6.Visible = false;
+        pnlvisible.Visible = true;
+        generatediv.Visible = true;
+        divFpSpread.Visible = true;
+        Panel1.Visible = true;
+    }
+
+    protected void btnsaveclick(object sender, EventArgs e)
+    {
+        try
+        {
+            FarPoint.Web.Spread.SheetView sheet = FpSpread1.Sheets[0];
+            for (int r = 0; r < sheet.RowCount; r++)
+            {
+                Hashtable hat = new Hashtable();
+                hat.Add("@priority", sheet.Cells[r, 8].Text.Trim() == "" ? (object)DBNull.Value : Convert.ToInt32(sheet.Cells[r, 8].Text));
+                hat.Add("@session", sheet.Cells[r, 9].Text == "" ? (object)DBNull.Value : sheet.Cells[r, 9].Text);
+                hat.Add("@subject", Convert.ToInt32(sheet.Cells[r, 6].Tag));
+                da.select_method("update subject set priority=@priority,session=@session where subject_no=@subject", hat, "text");
+            }
+            lblerror.Visible = true;
+            lblerror.Text = "Saved Successfully";
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnremove(object sender, EventArgs e)
+    {
+        panel3.Visible = true;
+        FarPoint.Web.Spread.SheetView sheet = FpSpread1.Sheets[0];
+        if (sheet.ActiveRow >= 0 && sheet.ActiveRow < sheet.RowCount)
+        {
+            sheet.Cells[sheet.ActiveRow, 8].Text = "";
+            sheet.Cells[sheet.ActiveRow, 9].Text = "";
+            txtvl.Text = "";
+        }
+    }
+
+    protected void btnkclick(object sender, EventArgs e)
+    {
+        panel3.Visible = true;
+        FarPoint.Web.Spread.SheetView sheet = FpSpread1.Sheets[0];
+        if (sheet.ActiveRow >= 0 && sheet.ActiveRow < sheet.RowCount)
+        {
+            sheet.Cells[sheet.ActiveRow, 9].Text = ddlsess.SelectedItem.Text;
+            txtvl.Text = sheet.Cells[sheet.ActiveRow, 6].Text + " - " + ddlsess.SelectedItem.Text;
+        }
+    }
+
+    protected void btnbatchset_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            BatchSetPanel.Visible = true;
+            pnlvisible.Visible = false;
+            panel4.Visible = false;
+            panel6.Visible = false;
+            lblbatcherror.Text = "";
+            loadbatchspread();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnbatchsetclose_click(object sender, EventArgs e)
+    {
+        BatchSetPanel.Visible = false;
+        pnlvisible.Visible = true;
+    }
+
+    protected void btnbatchsetsave_click(object sender, EventArgs e)
+    {
+        try
+        {
+            FarPoint.Web.Spread.SheetView sheet = FpBatchSetting.Sheets[0];
+            string included = string.Join(",", Enumerable.Range(0, sheet.RowCount).Where(r => sheet.Cells[r, 1].Text == "Include").Select(r => sheet.Cells[r, 0].Text).ToArray());
+            if (included == "")
+            {
+                lblbatcherror.Text = "Please Include Atleast One Batch Year";
+                return;
+            }
+            Hashtable hat = batchsettinghat(ddlbatchedu.SelectedValue);
+            hat.Add("@years", included);
+            da.select_method("delete from New_InsPack_SrignetWH where LinkName=@link and user_code=@user and college_code=@college; insert into New_InsPack_SrignetWH (user_code,college_code,LinkName,LinkValue) values (@user,@college,@link,@years)", hat, "text");
+            lblbatcherror.Text = "Saved Successfully";
+            loadcoeyearandsem();
+        }
+        catch (Exception ex)
+        {
+            errmsg.Visible = true;
+            errmsg.Text = ex.ToString();
+        }
+    }
+
+    protected void btnSave1_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            FarPoint.Web.Spread.SheetView sheet = Fpspread1.Sheets[0];
+            for (int r = 0; r < sheet.RowCount; r++)
+            {
+                Hashtable hat = new Hashtable();
+                hat.Add("@date", DateTime.ParseExact(sheet.Cells[r, 1].Text, "dd-MM-yyyy", null));
+                hat.Add("@degree", Convert.ToString(sheet.Cells[r, 3].Tag));
+                hat.Add("@batch", Convert.ToInt32(sheet.Cells[r, 4].Text));
+                hat.Add("@sem", Convert.ToInt32(sheet.Cells[r, 5].Text));
+                ds = da.select_method("delete from exam_time_subject where exam_code in (select exam_code from exam_timetable where exam_date=@date and degree_code=@degree and batch_year=@batch and current_semester=@sem); delete from exam_timetable where exam_date=@date and degree_code=@degree and batch_year=@batch and current_semester=@sem; insert into exam_timetable (exam_date,degree_code,batch_year,current_semester,end_semester) values (@date,@degree,@batch,@sem,1) returning exam_code", hat, "text");
+                for (int s = 0; s < 2; s++)
+                {
+                    if (Convert.ToString(sheet.Cells[r, 6 + s].Tag) != "")
+                    {
+                        hat.Clear();
+                        hat.Add("@exam", ds.Tables[0].Rows[0][0]);
+                        hat.Add("@subject", Convert.ToInt32(sheet.Cells[r, 6 + s].Tag));
+                        hat.Add("@session", s == 0 ? "FN" : "AN");
+                        da.select_method("insert into exam_time_subject (exam_code,subject_no,session) values (@exam,@subject,@session)", hat, "text");
+                    }
+                }
+            }
+            lblerror.Visible = true;
+            lblerror.Text = "Saved Successfully";
         }
         catch (Exception ex)
         {
