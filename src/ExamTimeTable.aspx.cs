@@ -2055,16 +2055,18 @@ public partial class ExamTimeTable : System.Web.UI.Page
         try
         {
             FarPoint.Web.Spread.SheetView sheet = FpSpread2.Sheets[0];
-            btnreset(sender, e);
+            Hashtable holidays = new Hashtable();
             for (int r = 0; r < sheet.RowCount; r++)
+                holidays[sheet.Cells[r, 0].Text] = string.Join(",", new string[] { "FN", "AN" }.Where((s, i) => sheet.Cells[r, 2 + i].Text == "Holiday").ToArray());
+            btnreset(sender, e);
+            foreach (DictionaryEntry day in holidays)
             {
-                string holidays = string.Join(",", new string[] { "FN", "AN" }.Where((s, i) => sheet.Cells[r, 2 + i].Text == "Holiday").ToArray());
-                if (holidays != "")
+                if (day.Value.ToString() != "")
                 {
                     Hashtable hat = new Hashtable();
-                    hat.Add("@date", DateTime.ParseExact(sheet.Cells[r, 0].Text, "dd-MM-yyyy", null));
-                    hat.Add("@desc", holidays);
-                    hat.Add("@status", holidays == "FN,AN" ? 0 : 1);
+                    hat.Add("@date", DateTime.ParseExact(day.Key.ToString(), "dd-MM-yyyy", null));
+                    hat.Add("@desc", day.Value);
+                    hat.Add("@status", day.Value.ToString() == "FN,AN" ? 0 : 1);
                     da.select_method("insert into exam_time_holiday (exam_date,holiday_desc,holiday_status) values (@date,@desc,@status)", hat, "text");
                 }
             }
