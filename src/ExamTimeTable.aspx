@@ -7,7 +7,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="Server">
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="MainContent" runat="Server">
- <asp:ScriptManager ID="ScriptManager1" runat="server">
+ <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="false">
     </asp:ScriptManager>
     <style type="text/css">
         .font

@@ -1617,8 +1617,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 todday1 = dsplit2[0];
                 int todday2 = Convert.ToInt32(todday1);
                 DateTime start;
-                start = DateTime.ParseExact(date11, "dd/MM/yyy", null);
-                DateTime end = DateTime.ParseExact(todday11, "dd/MM/yyy", null);
+                start = DateTime.ParseExact(date11, "dd/MM/yyyy", null);
+                DateTime end = DateTime.ParseExact(todday11, "dd/MM/yyyy", null);
                 TimeSpan ts = end - start;
                 string ts1 = ts.TotalDays.ToString();
                 string dayss = ts1;

@@ -46,7 +46,11 @@ namespace FarPoint.Web.Spread
         public SheetViewCollection Sheets { get { return sheets; } }
 
         public bool AutoPostBack { get; set; }
-        public EditMode EditMode { get; set; }
+        public EditMode EditMode
+        {
+            get { return (EditMode)(ViewState["EditMode"] ?? EditMode.Normal); }
+            set { ViewState["EditMode"] = value; }
+        }
 
         SheetView Sheet
         {

@@ -72,7 +72,8 @@ namespace ExamTimeTable.Tests
         void Read(string html)
         {
             Html = html;
-            Assert.DoesNotContain("Exception", Text("errmsg"));
+            File.WriteAllText("/tmp/ett-last.html", html);
+            Assert.False(Text("errmsg").Contains("Exception"), Text("errmsg"));
             fields = new Dictionary<string, string>();
             foreach (Match input in Regex.Matches(html, "<input[^>]*>"))
             {
