@@ -994,7 +994,10 @@ public partial class ExamTimeTable : System.Web.UI.Page
         sheet.RowHeader.Visible = false;
         string[] header = { "Date", "Day", "FN", "AN" };
         for (int c = 0; c < header.Length; c++)
+        {
             sheet.ColumnHeader.Cells[0, c].Text = header[c];
+            sheet.Columns[c].Locked = true;
+        }
         for (DateTime day = start; day <= end; day = day.AddDays(1))
         {
             int row = sheet.RowCount;

@@ -72,7 +72,6 @@ namespace ExamTimeTable.Tests
         void Read(string html)
         {
             Html = html;
-            File.WriteAllText("/tmp/ett-last.html", html);
             Assert.False(Text("errmsg").Contains("Exception"), Text("errmsg"));
             fields = new Dictionary<string, string>();
             foreach (Match input in Regex.Matches(html, "<input[^>]*>"))
