@@ -712,7 +712,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             {
                 string batchyear = dr["Batch_Year"].ToString();
                 string included = batchsetting(dr["Edu_Level"].ToString());
-                if ((included == "" || ("," + included + ",").Contains("," + batchyear + ",")) && ddlyears.Items.FindByValue(batchyear) == null)
+                if (batchincluded(included, batchyear) && ddlyears.Items.FindByValue(batchyear) == null)
                     ddlyears.Items.Add(batchyear);
             }
             bindsem();
@@ -739,6 +739,11 @@ public partial class ExamTimeTable : System.Web.UI.Page
     {
         DataSet dssetting = da.select_method("select LinkValue from New_InsPack_SrignetWH where LinkName=@link and user_code=@user and college_code=@college", batchsettinghat(edulevel), "text");
         return dssetting.Tables[0].Rows.Count > 0 ? dssetting.Tables[0].Rows[0][0].ToString() : "";
+    }
+
+    public bool batchincluded(string included, string batchyear)
+    {
+        return included == "" || ("," + included + ",").Contains("," + batchyear + ",");
     }
 
     public Hashtable batchsettinghat(string edulevel)
@@ -824,6 +829,11 @@ public partial class ExamTimeTable : System.Web.UI.Page
 
     #region Time Table
 
+    public string holidaysessions(DataRow dr)
+    {
+        return dr["holiday_status"].ToString() == "0" ? "FN,AN" : dr["holiday_desc"].ToString();
+    }
+
     public void GetTotNoSec(string sess)
     {
         session = Convert.ToInt32(sess);
@@ -902,7 +912,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             ds = da.select_method("select holiday_desc,holiday_status from exam_time_holiday where exam_date=@date", hat, "text");
             string holidays = cbl_Holydays.Items[((int)day.DayOfWeek + 6) % 7].Selected ? "FN,AN" : "";
             foreach (DataRow dr in ds.Tables[0].Rows)
-                holidays += dr["holiday_status"].ToString() == "0" ? ",FN,AN" : "," + dr["holiday_desc"];
+                holidays += "," + holidaysessions(dr);
             hat.Clear();
             hat.Add("@degree", ddlmd.SelectedValue);
             hat.Add("@batch", Convert.ToInt32(ddlyears.SelectedItem.Text));
@@ -1008,7 +1018,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
                 if (Convert.ToDateTime(dr["exam_date"]) == day)
-                    holidays += dr["holiday_status"].ToString() == "0" ? "FN,AN" : dr["holiday_desc"].ToString();
+                    holidays += holidaysessions(dr);
             }
             for (int c = 2; c <= 3; c++)
             {
@@ -1027,7 +1037,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
         hat.Add("@college", Convert.ToString(Session["collegecode"]));
         hat.Add("@edu", ddlbatchedu.SelectedValue);
         ds = da.select_method("select distinct r.Batch_Year from Registration r,Degree d where r.Degree_Code=d.Degree_Code and r.College_Code=@college and d.Edu_Level=@edu order by r.Batch_Year desc", hat, "text");
-        string included = "," + batchsetting(ddlbatchedu.SelectedValue) + ",";
+        string included = batchsetting(ddlbatchedu.SelectedValue);
         FarPoint.Web.Spread.SheetView sheet = FpBatchSetting.Sheets[0];
         sheet.RowCount = 0;
         sheet.ColumnCount = 2;
@@ -1041,7 +1051,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             sheet.Cells[row, 0].Text = dr["Batch_Year"].ToString();
             sheet.Cells[row, 0].Locked = true;
             sheet.Cells[row, 1].CellType = new FarPoint.Web.Spread.ButtonCellType();
-            sheet.Cells[row, 1].Text = included == ",," || included.Contains("," + dr["Batch_Year"] + ",") ? "Include" : "Exclude";
+            sheet.Cells[row, 1].Text = batchincluded(included, dr["Batch_Year"].ToString()) ? "Include" : "Exclude";
         }
     }
 
