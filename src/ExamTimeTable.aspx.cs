@@ -345,6 +345,11 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         totnsec = totnsec + Convert.ToInt32(nsec);
                     }
                 }
+                if (rblExamdateMode.SelectedValue == "3")
+                {
+                    GetTotNoSec(sess.ToString());
+                    totnsec = totnsec + Convert.ToInt32(nsec);
+                }
             }
             if (ddlmdyyyy.Items.Count > 0)
                 year = Convert.ToString(ddlmdyyyy.SelectedValue);
@@ -568,7 +573,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     titlespanh.BackColor = Color.White;
                     foreach (ListItem li in cbl_Holydays.Items)
                     {
-                        if (cbl_Holydays.Items[5].Selected == true)
+                        if (li.Selected == true)
                         {
                             GetTotNoSec(sess1.ToString());
                             if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
@@ -1578,7 +1583,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             batch_Acad_stif = ddlyears.SelectedItem.Text;
             examdate_stif = txtexamstartdate.Text;
             Noofstud_stif = txtnoofstudent.Text;
-            int holiday = Convert.ToInt32(txtHolidays.Text);
+            int holiday = txtHolidays.Text.Trim() != "" ? Convert.ToInt32(txtHolidays.Text) : 0;
             int totexdays = 0;
             Normalstaff_stif = "";
             extrastaff_stif = "";
@@ -1591,7 +1596,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             string todday1;
             string loop123;
             string loop12;
-            Noofstudent = Convert.ToInt32(Noofstud_stif);
+            Noofstudent = Noofstud_stif.Trim() != "" ? Convert.ToInt32(Noofstud_stif) : 0;
 
             if (Noofstudent <= 0)
             {
@@ -1637,7 +1642,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 string dayss = ts1;
                 double dayss1 = 0;
                 dayss1 = Convert.ToDouble(dayss) + 1;
-                string get = "select a.Exam_Date,a.holiday_desc,a.holiday_status  from exam_timetable e,exam_time_holiday a where a.exam_date=e.exam_date and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.Text.ToString()) + "' and a.Exam_Date between '" + dy1 + "' and '" + dt1 + "'";
+                string get = "select a.Exam_Date,a.holiday_desc,a.holiday_status  from exam_timetable e,exam_time_holiday a where a.exam_date=e.exam_date and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.Text.ToString()) + "' and a.Exam_Date between '" + dy1 + "' and '" + dt1.ToString("MM/dd/yyy") + "'";
                 str2 = get;
                 ds = da.select_method_wo_parameter(str2, "Text");
                 if (ds.Tables[0].Rows.Count > 0)
@@ -1647,7 +1652,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         string dt2 = ds.Tables[0].Rows[i]["exam_date"].ToString();
                         if (i == 0)
                         {
-                            dayscount = Convert.ToDateTime(txtexamstartdate.Text);
+                            dayscount = fdate;
                         }
                         else
                         {
@@ -1750,7 +1755,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         FpSpread1.Sheets[0].Columns[FpSpread1.Sheets[0].SheetCorner.ColumnCount + 1].Width = 150;
                     }
                     // to check all holiday date
-                    string query = "select * from exam_time_holiday where exam_date between '" + dy1 + "' and '" + dt1 + "' order by exam_date";
+                    string query = "select * from exam_time_holiday where exam_date between '" + dy1 + "' and '" + dt1.ToString("MM/dd/yyy") + "' order by exam_date";
                     DataSet ds1 = da.select_method_wo_parameter(query, "Text");
 
                     DateTime Rowdate = DateTime.MinValue;
@@ -1758,13 +1763,14 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     {
 
                         Rowdate = Convert.ToDateTime(ds1.Tables[0].Rows[0]["exam_date"]);
-                        if (dy1 != Convert.ToString(Rowdate))
+                        if (dy1 != Rowdate.ToString("MM/dd/yyy"))
                         {
                             lblerrom.Visible = true;
                             lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                             btnsetting_Click1(sender, e);
-                            txtexamstartdate.Text = dy1;
-                            txtExamFinishDate.Text = dt1.ToString();
+                            txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
+                            txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
+                            return;
                         }
                         else
                         {
@@ -1781,9 +1787,9 @@ public partial class ExamTimeTable : System.Web.UI.Page
                                         lblerrom.Visible = true;
                                         lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                                         btnsetting_Click1(sender, e);
-                                        txtexamstartdate.Text = dy1;
-                                        txtExamFinishDate.Text = dt1.ToString();
-                                        break;
+                                        txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
+                                        txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
+                                        return;
                                     }
                                 }
                             }
@@ -1796,8 +1802,9 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             lblerrom.Visible = true;
                             lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                             btnsetting_Click1(sender, e);
-                            txtexamstartdate.Text = dy1;
-                            txtExamFinishDate.Text = dt1.ToString();
+                            txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
+                            txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
+                            return;
                         }
                     }
                     else
@@ -1807,8 +1814,9 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             lblerrom.Visible = true;
                             lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                             btnsetting_Click1(sender, e);
-                            txtexamstartdate.Text = dy1;
-                            txtExamFinishDate.Text = dt1.ToString();
+                            txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
+                            txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
+                            return;
                         }
                     }
 

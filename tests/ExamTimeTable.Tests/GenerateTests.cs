@@ -5,14 +5,14 @@ namespace ExamTimeTable.Tests
 {
     public class GenerateTests
     {
-        /// <summary>Chooses the class B.Sc 2023, semester 3, and the dates 04-03-2027 (Thursday) to 08-03-2027.</summary>
+        /// <summary>Chooses the class B.Sc 2023, semester 3, the exam year 2027 and the dates 04-03-2027 (Thursday) to 08-03-2027.</summary>
         static Browser ChooseClass(string students, string sql = "")
         {
             var page = new Browser();
             Db.Execute(sql + "update subject set priority=1, session='FN' where subject_code='CS303'; update subject set priority=2, session='AN' where subject_code='CS301'; update subject set priority=3, session='FN' where subject_code='CS302'");
             page.Click("btnsubject").PostBack("FpSpread1", "0,10").Set("ddlyears", "2023").PostBack("ddlyears").Click("Button2");
-            page.Click("btnsetting").Set("ddlmd", "50").Set("dddyr", "3").Click("Button5");
-            return page.Set("txtexamstartdate", "04-03-2027").Set("txtExamFinishDate", "08-03-2027").Set("txtnoofstudent", students).Set("txtHolidays", "0");
+            page.Click("btnsetting").Set("ddlmd", "50").Set("dddyr", "3").Click("Button5").Set("ddlmdyyyy", "2027").PostBack("ddlmdyyyy");
+            return page.Set("txtexamstartdate", "04-03-2027").Set("txtExamFinishDate", "08-03-2027").Set("txtnoofstudent", students);
         }
 
         [Fact]
@@ -38,6 +38,18 @@ namespace ExamTimeTable.Tests
         }
 
         [Fact]
+        public void SavedExamsOnHolidaysMustOpenTheRangeOrTheDatesAreAskedAgain()
+        {
+            string saved = "insert into exam_timetable (exam_date,degree_code,batch_year,current_semester,end_semester) values ('2027-03-04','50',2023,3,1), ('2027-03-06','50',2023,3,1);";
+            var page = ChooseClass("60", saved + "insert into exam_time_holiday values ('2027-03-04', 'FN,AN', 0);").Click("btngen");
+            Assert.Equal(5, page.Grid("Fpspread1").Count(r => r.Length > 1 && r[1].EndsWith("-03-2027")));
+            page = ChooseClass("60", saved + "insert into exam_time_holiday values ('2027-03-06', 'FN,AN', 0);").Click("btngen");
+            Assert.Equal("No Exam Holiday With in the Given Dates Please Enter the Dates Again.", page.Text("lblerror"));
+            Assert.False(page.Shows("Fpspread1"));
+            Assert.Equal(6, page.Click("Button1").Grid("FpSpread2").Count);
+        }
+
+        [Fact]
         public void EachExamDateModeLaysOutTheHeader()
         {
             var page = ChooseClass("60");
@@ -45,6 +57,7 @@ namespace ExamTimeTable.Tests
             {
                 page.Set("rblExamdateMode", mode).PostBack("rblExamdateMode").Click("btngen");
                 Assert.Equal("S.No", page.Grid("Fpspread1")[0][0]);
+                Assert.Equal(mode, page.Field("rblExamdateMode"));
                 Assert.Contains("Semester", page.Grid("Fpspread1")[0]);
                 Assert.Equal(6, page.Grid("Fpspread1").Count(r => r.Length > 1 && r[1].EndsWith("-03-2027")) + 1);
             }
@@ -53,7 +66,7 @@ namespace ExamTimeTable.Tests
         [Fact]
         public void NoStudentsAsksForThem()
         {
-            var page = ChooseClass("0").Click("btngen");
+            var page = ChooseClass("").Click("btngen");
             Assert.Equal("Please Enter No of Student", page.Text("lblerror"));
             Assert.False(page.Shows("Fpspread1"));
         }
