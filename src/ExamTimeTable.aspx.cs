@@ -1036,6 +1036,14 @@ public partial class ExamTimeTable : System.Web.UI.Page
         Button4.Visible = true;
     }
 
+    public void deleteholidays()
+    {
+        Hashtable hat = new Hashtable();
+        hat.Add("@start", DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", null));
+        hat.Add("@end", DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", null));
+        da.select_method("delete from exam_time_holiday where exam_date between @start and @end", hat, "text");
+    }
+
     public void loadbatchspread()
     {
         Hashtable hat = new Hashtable();
@@ -2079,7 +2087,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             Hashtable holidays = new Hashtable();
             for (int r = 0; r < sheet.RowCount; r++)
                 holidays[sheet.Cells[r, 0].Text] = string.Join(",", new string[] { "FN", "AN" }.Where((s, i) => sheet.Cells[r, 2 + i].Text == "Holiday").ToArray());
-            btnreset(sender, e);
+            deleteholidays();
             foreach (DictionaryEntry day in holidays)
             {
                 if (day.Value.ToString() != "")
@@ -2106,10 +2114,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
     {
         try
         {
-            Hashtable hat = new Hashtable();
-            hat.Add("@start", DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", null));
-            hat.Add("@end", DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", null));
-            da.select_method("delete from exam_time_holiday where exam_date between @start and @end", hat, "text");
+            deleteholidays();
             loadholidayspread();
             lblmsg.Visible = true;
             lblmsg.Text = "Reset Successfully";
