@@ -894,7 +894,6 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 newtimetable = false;
                 if (sheet.ColumnCount == 0)
                 {
-                    rblExamdateMode.SelectedValue = "1";
                     rblExamdateMode_SelectedIndexChanged(rblExamdateMode, EventArgs.Empty);
                 }
                 sheet.RowCount = 0;
