@@ -36,7 +36,6 @@ public partial class ExamTimeTable : System.Web.UI.Page
     bool genEnabled = true;
     bool OperationFlag = false;
     bool newtimetable = true;
-    Label lblerrom { get { return lblerror; } }
     #endregion
 
     #region Page Load
@@ -1607,8 +1606,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
 
             if (Noofstudent <= 0)
             {
-                lblerrom.Visible = true;
-                lblerrom.Text = "Please Enter No of Student";
+                lblerror.Visible = true;
+                lblerror.Text = "Please Enter No of Student";
             }
             else
             {
@@ -1772,8 +1771,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         Rowdate = Convert.ToDateTime(ds1.Tables[0].Rows[0]["exam_date"]);
                         if (dy1 != Rowdate.ToString("MM/dd/yyy"))
                         {
-                            lblerrom.Visible = true;
-                            lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                            lblerror.Visible = true;
+                            lblerror.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                             btnsetting_Click1(sender, e);
                             txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
                             txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
@@ -1791,8 +1790,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                                     DateTime Rowdate2 = Convert.ToDateTime(ds1.Tables[0].Rows[i - 1]["exam_date"]);
                                     if (Rowdate2.AddDays(1) != Rowdate1)
                                     {
-                                        lblerrom.Visible = true;
-                                        lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                                        lblerror.Visible = true;
+                                        lblerror.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                                         btnsetting_Click1(sender, e);
                                         txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
                                         txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
@@ -1806,8 +1805,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     {
                         if (ddlmdyyyy.SelectedValue != Convert.ToString(Rowdate.Date.Year) && ddlmmdd.SelectedValue != Convert.ToString(Rowdate.Date.Month))
                         {
-                            lblerrom.Visible = true;
-                            lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                            lblerror.Visible = true;
+                            lblerror.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                             btnsetting_Click1(sender, e);
                             txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
                             txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
@@ -1818,8 +1817,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     {
                         if (ddlmdyyyy.SelectedValue != Convert.ToString(Rowdate.Date.Year) && ddlmmdd.SelectedValue != Convert.ToString(Rowdate.Date.Month))
                         {
-                            lblerrom.Visible = true;
-                            lblerrom.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
+                            lblerror.Visible = true;
+                            lblerror.Text = "No Exam Holiday With in the Given Dates Please Enter the Dates Again.";
                             btnsetting_Click1(sender, e);
                             txtexamstartdate.Text = fdate.ToString("dd-MM-yyyy");
                             txtExamFinishDate.Text = dt1.ToString("dd-MM-yyyy");
@@ -1828,7 +1827,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     }
 
                 }
-                lblerrom.Visible = false;
+                lblerror.Visible = false;
                 if (dt <= dt1 || dt <= start)
                 {
                     while (dt <= dt1)
@@ -2014,7 +2013,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     Fpspread1.Visible = true;
                     Label5d.Visible = false; txtno.Visible = false;
                    
-                    lblerrom.Visible = false;
+                    lblerror.Visible = false;
                     btnDayPrint.Visible = true;
 
                     ddlmmdd.Visible = false;
