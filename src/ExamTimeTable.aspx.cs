@@ -84,7 +84,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
         }
     }
 
-    public void cehckUnilockUnilock(string dept_code)
+    public void checkunilock(string dept_code)
     {
         try
         {
@@ -1214,7 +1214,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
         try
         {
             bindsem();
-            cehckUnilockUnilock(deptcode());
+            checkunilock(deptcode());
         }
         catch (Exception ex)
         {
@@ -2041,7 +2041,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             lblmsg.Visible = false;
             if (ddlmd.Items.Count == 0)
                 inidbinddropdown();
-            cehckUnilockUnilock(deptcode());
+            checkunilock(deptcode());
         }
         catch (Exception ex)
         {
@@ -2133,7 +2133,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             hat.Add("@dept", dept);
             hat.Add("@lock", btnCheckTimeTableLockUnlock.Text == "Lock" ? 1 : 0);
             da.select_method("update special_hr_dept set Uni_Lock=@lock where dept_code=@dept; insert into special_hr_dept (dept_code,Uni_Lock) select @dept,@lock where not exists (select 1 from special_hr_dept where dept_code=@dept)", hat, "text");
-            cehckUnilockUnilock(dept);
+            checkunilock(dept);
         }
         catch (Exception ex)
         {
