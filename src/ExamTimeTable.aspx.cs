@@ -25,7 +25,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
     DAccess2 da = new DAccess2();
     DataSet ds = new DataSet();
     Hashtable ht = new Hashtable() { { "1", "1" }, { "2", "2" } };
-    Hashtable hat6 = new Hashtable();
+    Hashtable monthhat = new Hashtable();
     int session = 0;
     int sec = 0;
     int colspan = 0;
@@ -764,11 +764,11 @@ public partial class ExamTimeTable : System.Web.UI.Page
         try
         {
             bool bind = ddlmmdd.Items.Count == 0;
-            hat6.Clear();
+            monthhat.Clear();
             for (int m = 1; m <= 12; m++)
             {
                 string monthname = System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(m);
-                hat6.Add(monthname, m.ToString());
+                monthhat.Add(monthname, m.ToString());
                 if (bind)
                     ddlmmdd.Items.Add(new ListItem(monthname, m.ToString()));
             }
@@ -1620,7 +1620,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 }
 
                 string account_month = ddlmmdd.SelectedItem.Value.ToString();
-                account_month = GetCorrespondingKey(account_month.Trim(), hat6);
+                account_month = GetCorrespondingKey(account_month.Trim(), monthhat);
                 DateTime dt = new DateTime();
                 DateTime dt1 = new DateTime();
                 DateTime fdate = DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
@@ -1880,7 +1880,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         DateTime dayquery = Convert.ToDateTime(dt);
                         string loop1234;
                         loop1234 = dayquery.ToString("MM");
-                        loop1234 = GetCorrespondingKey(loop1234.Trim(), hat6);
+                        loop1234 = GetCorrespondingKey(loop1234.Trim(), monthhat);
                         string loop1;
                         loop1 = dayquery.ToString("ddd");
                         FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
