@@ -1343,14 +1343,10 @@ public partial class ExamTimeTable : System.Web.UI.Page
         DateTime dtend = new DateTime();
         if (txtexamstartdate.Text.Trim() != "" && txtExamFinishDate.Text.Trim() != "")
         {
-            string sdate = txtexamstartdate.Text.ToString();
-            string mailsplit = sdate.ToString();
-            string[] dsplit = mailsplit.Split('-');
+            string[] dsplit = txtexamstartdate.Text.Split('-');
             dtstart = Convert.ToDateTime(dsplit[1] + '/' + dsplit[0] + '/' + dsplit[2]);
 
-            string sdate1 = txtExamFinishDate.Text.ToString();
-            string mailsplit1 = sdate1.ToString();
-            string[] dsplit1 = mailsplit1.Split('-');
+            string[] dsplit1 = txtExamFinishDate.Text.Split('-');
             dtend = Convert.ToDateTime(dsplit1[1] + '/' + dsplit1[0] + '/' + dsplit1[2]);
         }
 
@@ -1600,8 +1596,6 @@ public partial class ExamTimeTable : System.Web.UI.Page
             string todday = string.Empty;
             string fromday1;
             string todday1;
-            string loop123;
-            string loop12;
             Noofstudent = Noofstud_stif.Trim() != "" ? Convert.ToInt32(Noofstud_stif) : 0;
 
             if (Noofstudent <= 0)
@@ -1621,33 +1615,21 @@ public partial class ExamTimeTable : System.Web.UI.Page
 
                 string account_month = ddlmmdd.SelectedItem.Value.ToString();
                 account_month = GetCorrespondingKey(account_month.Trim(), monthhat);
-                DateTime dt = new DateTime();
-                DateTime dt1 = new DateTime();
                 DateTime fdate = DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
-                dt = fdate;
+                DateTime dt = fdate;
                 string dy1 = dt.ToString("MM/dd/yyy");
                 DateTime tdate = DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
-                dt1 = tdate;
-                string todday11 = tdate.ToString("dd/MM/yyy");
+                DateTime dt1 = tdate;
                 string month1 = fdate.ToString("MMMM");
                 string date1 = fdate.ToString("dd");
                 string date2 = tdate.ToString("dd");
                 string date11 = fdate.ToString("dd/MM/yyy");
                 DateTime rowDate = DateTime.MinValue;
-                string[] dsplit1 = date1.ToString().Split('/');
-                fromday1 = dsplit1[0];
+                fromday1 = date1;
                 int fromday2 = Convert.ToInt32(fromday1);
-                string[] dsplit2 = date2.ToString().Split('/');
-                todday1 = dsplit2[0];
+                todday1 = date2;
                 int todday2 = Convert.ToInt32(todday1);
-                DateTime start;
-                start = DateTime.ParseExact(date11, "dd/MM/yyyy", null);
-                DateTime end = DateTime.ParseExact(todday11, "dd/MM/yyyy", null);
-                TimeSpan ts = end - start;
-                string ts1 = ts.TotalDays.ToString();
-                string dayss = ts1;
-                double dayss1 = 0;
-                dayss1 = Convert.ToDouble(dayss) + 1;
+                DateTime start = DateTime.ParseExact(date11, "dd/MM/yyyy", null);
                 string get = "select a.Exam_Date,a.holiday_desc,a.holiday_status  from exam_timetable e,exam_time_holiday a where a.exam_date=e.exam_date and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.Text.ToString()) + "' and a.Exam_Date between '" + dy1 + "' and '" + dt1.ToString("MM/dd/yyy") + "'";
                 str2 = get;
                 ds = da.select_method_wo_parameter(str2, "Text");
@@ -1784,8 +1766,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             {
                                 for (int i = 1; i < ds1.Tables[0].Rows.Count; i++)
                                 {
-                                    DataRow dr = ds1.Tables[0].NewRow();
-                                    dr = ds1.Tables[0].Rows[i];
+                                    DataRow dr = ds1.Tables[0].Rows[i];
                                     DateTime Rowdate1 = Convert.ToDateTime(dr["exam_date"]);
                                     DateTime Rowdate2 = Convert.ToDateTime(ds1.Tables[0].Rows[i - 1]["exam_date"]);
                                     if (Rowdate2.AddDays(1) != Rowdate1)
@@ -1877,12 +1858,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         Fpspread1.Visible = true;
                         Label5d.Visible = false; txtno.Visible = false;
                         ddlmmdd.Visible = false;
-                        DateTime dayquery = Convert.ToDateTime(dt);
-                        string loop1234;
-                        loop1234 = dayquery.ToString("MM");
-                        loop1234 = GetCorrespondingKey(loop1234.Trim(), monthhat);
-                        string loop1;
-                        loop1 = dayquery.ToString("ddd");
+                        DateTime dayquery = dt;
                         FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
                         FpSpread1.Sheets[0].SetColumnSpan(1, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
                         FpSpread1.Sheets[0].SetColumnSpan(2, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
@@ -1897,8 +1873,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             string headercs = "select distinct header_id from subject where Subject_Type ='Markentry' and semester='" + EscapeSqlValue(dddyr.SelectedValue.ToString()) + "'";
 
                             bool check = false;
-                            DataSet ddlcheck = new DataSet();
-                            ddlcheck = da.select_method_wo_parameter(headercs, "text");
+                            DataSet ddlcheck = da.select_method_wo_parameter(headercs, "text");
 
                             if (ddlcheck.Tables[0].Rows.Count > 0)
                             {
@@ -1912,8 +1887,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                                     ds = da.select_method_wo_parameter(Loading, "Text");
                                     if (ds.Tables[0].Rows.Count > 0)
                                     {
-                                        int Loadingduty;
-                                        Loadingduty = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+                                        int Loadingduty = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
                                         if (Loadingduty >= 1)
                                         {
                                             Label5d.Visible = false; txtno.Visible = false;
@@ -1967,33 +1941,13 @@ public partial class ExamTimeTable : System.Web.UI.Page
 
                             }
                         }
-                        string ffd;
-                        ffd = dt.ToString("ddd");
-                        loop123 = dayquery.ToString("dd");
-                        string dayquery2 = Convert.ToString(dayquery);
-                        string[] qqd;
-                        qqd = dayquery2.ToString().Split('/');
-                        if (qqd.Length > 1)
-                        {
-                            dayquery2 = qqd[1];
-                        }
-                        DateTime dt3 = new DateTime();
-                        DateTime dt21 = new DateTime();
-
-                        string rolldate11 = dt.ToString("MM/dd/yyy");
-                        string fromdate12 = dt.ToString("MM/dd/yyy");
-                        DateTime fdate1 = DateTime.ParseExact(rolldate11, "MM/dd/yyyy", System.Globalization.CultureInfo.CurrentCulture);
-                        dt3 = fdate1;
-                        DateTime tdate22 = DateTime.ParseExact(fromdate12, "MM/dd/yyyy", System.Globalization.CultureInfo.CurrentCulture);
-                        DateTime tdate2 = dt.AddDays(1);
-                        dt21 = tdate2;
                         if (batch_Acad_stif == batchAryear && leveltype != "3")
                         {
-                            spclass(dt3.ToString("MM/dd/yyy"), dt21.ToString("MM/dd/yyy"));
+                            spclass(dt.ToString("MM/dd/yyy"), dt.AddDays(1).ToString("MM/dd/yyy"));
                         }
                         else
                         {
-                            sp(dt3.ToString("MM/dd/yyy"), dt21.ToString("MM/dd/yyy"));
+                            sp(dt.ToString("MM/dd/yyy"), dt.AddDays(1).ToString("MM/dd/yyy"));
                         }
                         dt = dt.AddDays(1);
                     }
