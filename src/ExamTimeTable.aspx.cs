@@ -130,7 +130,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
             }
             else
             {
-                string splitcontval = splitval[0].ToString();
+                string splitcontval = splitval[0];
 
                 ds = da.select_method_wo_parameter("select distinct value,text from COM_APPDEFAULTS where name='" + EscapeSqlValue(splitcontval) + "' and college_code='" + Session["collegecode"].ToString() + "'", "text");
 
@@ -351,8 +351,8 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 }
             }
             if (ddlmdyyyy.Items.Count > 0)
-                year = Convert.ToString(ddlmdyyyy.SelectedValue);
-            Fpspread1.Sheets[0].ColumnCount = (rblExamdateMode.SelectedValue != "2") ? totnsec : Convert.ToInt16(Fpspread1.Sheets[0].ColumnCount) + totnsec;
+                year = ddlmdyyyy.SelectedValue;
+            Fpspread1.Sheets[0].ColumnCount = (rblExamdateMode.SelectedValue != "2") ? totnsec : Fpspread1.Sheets[0].ColumnCount + totnsec;
             Fpspread1.Sheets[0].RowHeader.Visible = false;
             FarPoint.Web.Spread.StyleInfo titlespanh = new FarPoint.Web.Spread.StyleInfo();
             titlespanh.Font.Size = FontUnit.Medium;
@@ -430,7 +430,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             if (li.Selected == false)
                             {
                                 GetTotNoSec(sess1.ToString());
-                                if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
+                                if (session == Convert.ToInt32(GetCorrespondingKey(li.Value, ht)))
                                 {
                                     if (Convert.ToInt16(nsec) > 1)
                                     {
@@ -503,7 +503,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         if (li.Selected == true)
                         {
                             GetTotNoSec(sess1.ToString());
-                            if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
+                            if (session == Convert.ToInt32(GetCorrespondingKey(li.Value, ht)))
                             {
                                 if (Convert.ToInt16(nsec) > 1)
                                 {
@@ -575,7 +575,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         if (li.Selected == true)
                         {
                             GetTotNoSec(sess1.ToString());
-                            if (session == Convert.ToInt32(GetCorrespondingKey(li.Value.ToString(), ht)))
+                            if (session == Convert.ToInt32(GetCorrespondingKey(li.Value, ht)))
                             {
                                 if (Convert.ToInt16(nsec) > 1)
                                 {
@@ -1613,7 +1613,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     totexdays = totexdays + 1;
                 }
 
-                string account_month = ddlmmdd.SelectedItem.Value.ToString();
+                string account_month = ddlmmdd.SelectedItem.Value;
                 account_month = GetCorrespondingKey(account_month.Trim(), monthhat);
                 DateTime fdate = DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
                 DateTime dt = fdate;
@@ -1782,7 +1782,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             }
                         }
                     }
-                    if (Convert.ToDateTime(dy1).AddDays(1) == Convert.ToDateTime(Rowdate) && ds1.Tables[0].Rows.Count == 0)
+                    if (Convert.ToDateTime(dy1).AddDays(1) == Rowdate && ds1.Tables[0].Rows.Count == 0)
                     {
                         if (ddlmdyyyy.SelectedValue != Convert.ToString(Rowdate.Date.Year) && ddlmmdd.SelectedValue != Convert.ToString(Rowdate.Date.Month))
                         {
