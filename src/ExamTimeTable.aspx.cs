@@ -1873,17 +1873,17 @@ public partial class ExamTimeTable : System.Web.UI.Page
                             string headercs = "select distinct header_id from subject where Subject_Type ='Markentry' and semester='" + EscapeSqlValue(dddyr.SelectedValue.ToString()) + "'";
 
                             bool check = false;
-                            DataSet ddlcheck = da.select_method_wo_parameter(headercs, "text");
+                            DataSet dsheader = da.select_method_wo_parameter(headercs, "text");
 
-                            if (ddlcheck.Tables[0].Rows.Count > 0)
+                            if (dsheader.Tables[0].Rows.Count > 0)
                             {
-                                for (int i = 0, x = 0; i < ddlcheck.Tables[0].Rows.Count; i++, x++)
+                                for (int i = 0; i < dsheader.Tables[0].Rows.Count; i++)
                                 {
                                     check = true;
                                     FpSpread1.Sheets[0].RowCount = FpSpread1.Sheets[0].RowCount + 1;
-                                    int cvv = Convert.ToInt32(ddlcheck.Tables[0].Rows[i]["header_id"]);
-                                    string header = da.GetFunctionv("select Header_Name from Mark_HeaderName where Header_ID  in ('" + cvv + "') ");
-                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dayquery.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + cvv + "'";
+                                    int headerid = Convert.ToInt32(dsheader.Tables[0].Rows[i]["header_id"]);
+                                    string header = da.GetFunctionv("select Header_Name from Mark_HeaderName where Header_ID  in ('" + headerid + "') ");
+                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dayquery.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + headerid + "'";
                                     ds = da.select_method_wo_parameter(Loading, "Text");
                                     if (ds.Tables[0].Rows.Count > 0)
                                     {
