@@ -1066,7 +1066,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
         }
     }
 
-    public void checkcharacter()
+    public void copypriorities()
     {
         try
         {
@@ -1316,7 +1316,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
 
     protected void bntcopytoexam(object sender, EventArgs e)
     {
-        checkcharacter();
+        copypriorities();
     }
 
 
