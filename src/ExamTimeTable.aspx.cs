@@ -1439,12 +1439,12 @@ public partial class ExamTimeTable : System.Web.UI.Page
                 yearname = "";
             }
 
-            string functionNamenew = Request.QueryString["Degree_code"].ToString();
+            string querydegreecode = Request.QueryString["Degree_code"].ToString();
             string leveltype = string.Empty;
             string sqlcommand;
             string sqlcommand1;
             string sqlcommand2;
-            if (functionNamenew == "50" || functionNamenew == "63")
+            if (querydegreecode == "50" || querydegreecode == "63")
             {
                 sqlcommand = "(Select distinct top 4 SUBSTRING(Edu_Level,0,CHARINDEX('-',Edu_Level,1))as degreetype  from Degree where Edu_Level ='UG' AND College_Code='" + Session["collegecode"] + "') union (Select distinct top 4 SUBSTRING(Edu_Level,CHARINDEX('-',Edu_Level,1)+1,LEN(Edu_Level))as degreetype from Degree where Edu_Level ='PG' AND College_Code='" + Session["collegecode"] + "')";
                 ds.Clear();
@@ -1480,7 +1480,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     sqlcommand2 = "";
                 }
             }
-            else if (functionNamenew == "8" || functionNamenew == "64")
+            else if (querydegreecode == "8" || querydegreecode == "64")
             {
                 sqlcommand = "(Select distinct top 4 SUBSTRING(Edu_Level,0,CHARINDEX('-',Edu_Level,1))as degreetype  from Degree where Dept_Code='38' AND Edu_Level ='UG' AND College_Code='" + Session["collegecode"] + "') union (Select distinct top 4 SUBSTRING(Edu_Level,CHARINDEX('-',Edu_Level,1)+1,LEN(Edu_Level))as degreetype from Degree where Dept_Code='38' AND Edu_Level ='PG' AND College_Code='" + Session["collegecode"] + "')";
                 ds.Clear();
