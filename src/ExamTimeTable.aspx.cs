@@ -1591,7 +1591,6 @@ public partial class ExamTimeTable : System.Web.UI.Page
             extrastaff_stif = "";
             holyday_stif = cbl_Holydays.SelectedIndex.ToString();
             DateTime dayscount = new DateTime();
-            int totcount = FpSpread1.Sheets[0].RowCount;
             string fromday = string.Empty;
             string todday = string.Empty;
             string fromday1;
@@ -1613,14 +1612,11 @@ public partial class ExamTimeTable : System.Web.UI.Page
                     totexdays = totexdays + 1;
                 }
 
-                string account_month = ddlmmdd.SelectedItem.Value;
-                account_month = GetCorrespondingKey(account_month.Trim(), monthhat);
                 DateTime fdate = DateTime.ParseExact(txtexamstartdate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
                 DateTime dt = fdate;
                 string dy1 = dt.ToString("MM/dd/yyy");
                 DateTime tdate = DateTime.ParseExact(txtExamFinishDate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
                 DateTime dt1 = tdate;
-                string month1 = fdate.ToString("MMMM");
                 string date1 = fdate.ToString("dd");
                 string date2 = tdate.ToString("dd");
                 string date11 = fdate.ToString("dd/MM/yyy");
@@ -1649,7 +1645,6 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         string getMonthName = dayscount.ToString("MM");
 
                         DataSet dsmontname = da.select_method_wo_parameter("Select * from tbl_programme_Notes_Assignment where Date_of_Editing between '" + dayscount.ToString("MM/dd/yyyy") + "' and '" + dayscount.ToString("MM/dd/yyyy") + "' and  ( Month_Column = '" + dayscount.ToString("MMMM") + "' OR  Month_Column = '" + getMonthName + "')", "text");
-                        string httdatenotrequired = "";
                         rowDate = Convert.ToDateTime(ds.Tables[0].Rows[i]["exam_date"]);
                         holidayname = ds.Tables[0].Rows[i]["holiday_desc"].ToString();
                         holyday_stif = ds.Tables[0].Rows[i]["holiday_status"].ToString();
@@ -1858,7 +1853,6 @@ public partial class ExamTimeTable : System.Web.UI.Page
                         Fpspread1.Visible = true;
                         Label5d.Visible = false; txtno.Visible = false;
                         ddlmmdd.Visible = false;
-                        DateTime dayquery = dt;
                         FpSpread1.Sheets[0].SetColumnSpan(0, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
                         FpSpread1.Sheets[0].SetColumnSpan(1, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
                         FpSpread1.Sheets[0].SetColumnSpan(2, FpSpread1.Sheets[0].SheetCorner.ColumnCount, 2);
@@ -1883,7 +1877,7 @@ public partial class ExamTimeTable : System.Web.UI.Page
                                     FpSpread1.Sheets[0].RowCount = FpSpread1.Sheets[0].RowCount + 1;
                                     int headerid = Convert.ToInt32(dsheader.Tables[0].Rows[i]["header_id"]);
                                     string header = da.GetFunctionv("select Header_Name from Mark_HeaderName where Header_ID  in ('" + headerid + "') ");
-                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dayquery.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + headerid + "'";
+                                    string Loading = "select count(e.Exam_Date) from exam_timetable e,exam_time_subject s,subject u where e.end_semester=1 and e.exam_code=s.exam_code and s.subject_no=u.subject_no and e.Exam_Date='" + dt.ToString("MM/dd/yyyy") + "' and e.degree_code='" + EscapeSqlValue(ddlmd.SelectedValue) + "' and e.Current_Semester='" + EscapeSqlValue(dddyr.SelectedItem.Text) + "' and e.Batch_Year='" + EscapeSqlValue(ddlyears.SelectedItem.Text) + "' and u.HeaderCode ='" + headerid + "'";
                                     ds = da.select_method_wo_parameter(Loading, "Text");
                                     if (ds.Tables[0].Rows.Count > 0)
                                     {
